@@ -214,6 +214,8 @@ public class CharacterManager : SingletonMonoBehaviour<CharacterManager> {
         ReserveDead,
         Twincle,
         Capture,	// 捕獲中
+        Recieve,	// 受け取り
+        StandbyLive,	// 生存待機
         Max
     }
 
@@ -255,7 +257,21 @@ public class CharacterManager : SingletonMonoBehaviour<CharacterManager> {
 		NP04_KODAMANJU2,
 		NP31_MANHOLE,
 		NP03_GAICHU,
-        Max
+        Max,
+		// Named by the code but not in this game's cast: placed after Max so that no table indexed
+		// by eCharaID moves and no character matches them.
+		BOCCHAN,
+		YAYOI,
+		YAYOI_ANOTHER,
+		GAKURAN,
+		OKAERI,
+		WARUGAKI,
+		MONPEI,
+		GEJI,
+		GIRL,
+		BOY,
+		NP01_KODAMAMERI,
+		NP06_KODAMAILNOS,
     }
 
 	public enum eAnimID {

@@ -931,7 +931,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager>
 					{
 						ItemManager.SetPosition(ItemManager.eItemID.EF09_ARROWB, 0, 26.0f, -130.0f, 0.0f);
 					}
-					ItemManager.SetScale(ItemManager.eItemID.EF09_ARROWB, 0, 1.5f, 1.5f);
+					ItemManager.SetScale(ItemManager.eItemID.EF09_ARROWB, 0, 1.5f, 1.5f, 1.0f);
 					ItemManager.SetBillBoard(ItemManager.eItemID.EF09_ARROWB, 0, true);
 
 					// ボタン非表示

@@ -8,7 +8,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager>
 
 		if (Input.GetKeyUp( KeyCode.Escape) == true)
 		{
-			this.NextSceneCultivate();
+			NextSceneCultivate();
 			return;
 		}
 
@@ -336,11 +336,11 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager>
 				// ゲット数
 				UIManager.SetGalviroGetNum(UIManager.eUIID.UI11LY0000_KLVUP, (int)0,
 				                          m_SaveData.get_galviro_num[m_SetyouzaiLv],
-				                          CharacterManager.GetAllNoteGalviroPoint((CharacterManager.eCharaID)m_SetyouzaiLv));
+				                          CharacterManager.GetAllNoteGalviroPoint((CharacterManager.eCharaID)m_SetyouzaiLv, false));
 				
 				// テキスト
 				StringManager.eMesID message = StringManager.eMesID.M100_01;
-				string str = string.Format(GetMessage(message, 0), CharacterManager.GetAllNoteGalviroPoint((CharacterManager.eCharaID)m_SetyouzaiLv, false, nowLv - 1), CharacterManager.GetAllNoteGalviroPoint((CharacterManager.eCharaID)m_SetyouzaiLv));
+				string str = string.Format(GetMessage(message, 0), CharacterManager.GetAllNoteGalviroPoint((CharacterManager.eCharaID)m_SetyouzaiLv, false, nowLv - 1), CharacterManager.GetAllNoteGalviroPoint((CharacterManager.eCharaID)m_SetyouzaiLv, false));
 				UIManager.SetDisp(UIManager.eUIID.UI11LY0000_KLVUP, (int)0, (string)"nameCLOSE", (bool)false);
 				UIManager.SetBookName(UIManager.eUIID.UI11LY0000_KLVUP, (int)0, (int)m_SetyouzaiLv);
 				UIManager.SetBookNumber(UIManager.eUIID.UI11LY0000_KLVUP, (int)0, (int)m_SetyouzaiLv);

@@ -504,7 +504,7 @@ m_SaveData.spuit_fall_space_ticks = MathManager.ConvHHMMSS2Ticks( m_BonsaiInfo[ 
 		{
 			for( int i = 0; i < SceneManager.Instance.m_GenerateData.Count; i++ )
 			{
-				if( SceneManager.Instance.m_GenerateData[ i ].m_CharacterId - 1 != (int)CharacterManager.eCharaID.NP10_KODAMAKYRO )
+				if( SceneManager.Instance.m_GenerateData[ i ].m_CharacterId - 1 != (int)CharacterManager.eCharaID.NP03_GAICHU )
 				{
 					num++;
 				}
@@ -527,7 +527,7 @@ m_SaveData.spuit_fall_space_ticks = MathManager.ConvHHMMSS2Ticks( m_BonsaiInfo[ 
 		{
 			for( int i = 0; i < m_GenerateData.Count; i++ )
 			{
-				if( m_GenerateData[ i ].m_CharacterId - 1 == (int)CharacterManager.eCharaID.NP10_KODAMAKYRO )
+				if( m_GenerateData[ i ].m_CharacterId - 1 == (int)CharacterManager.eCharaID.NP03_GAICHU )
 				{
 					num++;
 				}
@@ -752,7 +752,7 @@ m_SaveData.spuit_fall_space_ticks = MathManager.ConvHHMMSS2Ticks( m_BonsaiInfo[ 
 								if( j == (int)CharacterManager.eCharaID.NP01_KODAMAMERI
 								 || j == (int)CharacterManager.eCharaID.NP05_KODAMASKAT
 								 || j == (int)CharacterManager.eCharaID.NP06_KODAMAILNOS
-								 || j == (int)CharacterManager.eCharaID.NP10_KODAMAKYRO
+								 || j == (int)CharacterManager.eCharaID.NP03_GAICHU
 									)
 								{
 									continue;

@@ -371,7 +371,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager>
 				Instance.m_SaveData.reserve_galviro_point = 0;
 			}
 
-			int se_id = (int)SoundManager.eSE.SE17_HANDKODAMA_GET_1;
+			int se_id = (int)SoundManager.eSE.KO_TOUCH_01;
 			// The sound effect id is offset by the scale step 0 to 7, so the pitch follows the
 			// current musical scale.
 			if( GetMusicScale() >= 0 && GetMusicScale() <= 7 )
@@ -421,7 +421,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager>
 
 			if( m_IsOnpuSeFlg == false )
 			{
-				int se_id = (int)SoundManager.eSE.SE17_HANDKODAMA_GET_1;
+				int se_id = (int)SoundManager.eSE.KO_TOUCH_01;
 				if( GetMusicScale() >= 0 && GetMusicScale() <= 7 )
 				{
 					se_id += GetMusicScale();

@@ -214,6 +214,40 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager>
 		Max,
 	};
 
+	// UI情報(m_UI)の中の種類: UIManager.eUIIDの後ろに置く物
+	public enum eTypeUI
+	{
+		ImageFader = (int)UIManager.eUIID.Max,	// フェード用テクスチャ
+	};
+
+	// 上に重ねるレイヤー
+	public enum eAboveLayer
+	{
+		Overlay = c_LayerFade,	// フェードのレイヤー
+	};
+
+	// 盆栽レベルの数(出現率テーブルの大きさ)
+	public enum eScale
+	{
+		Max = 10,
+	};
+
+	// 栽培画面のサブステート
+	public enum eSubState
+	{
+		Process = 2,		// プロセス中
+		Tutorial = 3,		// チュートリアル
+		Ending = 4,			// エンディング
+		BonsaiLvUp = 5000,	// 盆栽レベルアップ
+	};
+
+	// チュートリアルのコダマ探すモード: Move is the one-finger drag, mode 3 of the bonsai screen
+	public enum eGalviroSearchMode
+	{
+		Nothing = 0,		// なし
+		Move = 3,			// 視点移動
+	};
+
     //可変長配列データ用構造体
     public struct GEN_POINT
     {

@@ -187,7 +187,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager>
             FileManager.ReadAsync(FileManager.eAppPath.streamingAssets, FileManager.eFolderR.Bin, "file.pkd");
 
             // ステート移行
-            m_StateManager.SetMainState((int)eSceneState.LOGO);
+            m_StateManager.SetMainState((int)eSceneState.Logo);
         }
         else StateError(m_StateManager.GetMainState(), m_StateManager.GetSubState());
 
@@ -350,7 +350,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager>
 
                     // Even if the rate table fails its header check, the game still goes on to the
                     // title.
-                    m_StateManager.SetMainState((int)eSceneState.TITLE);
+                    m_StateManager.SetMainState((int)eSceneState.Title);
                     break;
                 }
             default:

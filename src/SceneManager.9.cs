@@ -31,7 +31,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager>
 	{
 		// kodamaのタイプ
 		long creation_tick = System.DateTime.Now.Ticks;
-		int type = (int)CharacterManager.eCharaID.NC00_GALVIRO00;
+		int type = (int)CharacterManager.eCharaID.NP01_GALVIRO;
 		int galviro_index_id = 9999;
 		// kodama獲得時の情報取得
 		GalviroInfo.BODY galviro_info = CharacterManager.GetGalviroInfo((CharacterManager.eCharaID)type);
@@ -59,7 +59,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager>
 	// チュートリアル用子鬼を作成する
 	private void MakeTutorialGalviro()
 	{
-		int set_chara_no = (int)CharacterManager.eCharaID.NC00_GALVIRO00;
+		int set_chara_no = (int)CharacterManager.eCharaID.NP01_GALVIRO;
 		int galviro_index_id = 9998;
 		CharacterManager.MakeCharacter((CharacterManager.eCharaID)set_chara_no, galviro_index_id, true);
 		CharacterManager.SetBillBoard((CharacterManager.eCharaID)set_chara_no, galviro_index_id, true);
@@ -77,7 +77,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager>
 	// チュートリアル用子鬼を作成する
 	private void MakeTutorialGalviro2()
 	{
-		int set_chara_no = (int)CharacterManager.eCharaID.NC00_GALVIRO00;
+		int set_chara_no = (int)CharacterManager.eCharaID.NP01_GALVIRO;
 		int galviro_index_id = 9998;
 		CharacterManager.MakeCharacter((CharacterManager.eCharaID)set_chara_no, galviro_index_id, true);
 		CharacterManager.SetBillBoard((CharacterManager.eCharaID)set_chara_no, galviro_index_id, true);

@@ -55,7 +55,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager> {
 				m_PlayScript = null;
 				m_PlayScriptData = FilePackManager.GetSeparateData( "play_script.bin" );
 
-				if( SingletonMonoBehaviour<SceneManager>.Instance.m_StateManager.GetBeforeMainState() != (int)SceneManager.eSceneState.Book )
+				if( SingletonMonoBehaviour<SceneManager>.Instance.m_StateManager.GetBeforeMainState() != (int)SceneManager.eSceneState.Echo )
 				{
 					MakeUIButton( eSceneState.Cultivate );
 				}
@@ -108,7 +108,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager> {
 				int time_zone = m_SaveData.time_zone;
 				if( IsTutorial() == true )
 				{
-					time_zone = (int)LightManager.eLightID.Morning;
+					time_zone = (int)LightManager.eLightID.DAYLIGHT;
 				}
 
 				MakeBonsai( time_zone, m_SaveData.bonsai_level );
@@ -122,7 +122,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager> {
 				// ゲット待ちコダマ
 				MakeGenerateData( m_SaveData.bonsai_level );
 
-				LightManager.MakeLight( (LightManager.eLightID)time_zone );
+				LightManager.MakeLight( (LightManager.eLightID)time_zone, 0 );
 				LightManager.SetEnable( (LightManager.eLightID)time_zone, 0, true );
 
 				// Removing at i and then stepping i back always removes element 0, so this loop
@@ -214,9 +214,12 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager> {
 				m_IsOnZoomCamera	= false;
 				m_IsOnZoomBarCamera	= false;
 
-				// The curtain is only faded back in here when returning from Shop or Book.
-				if( m_StateManager.GetBeforeMainState() == (int)eSceneState.Shop ||
-				   	m_StateManager.GetBeforeMainState() == (int)eSceneState.Book )
+				// The curtain is faded back in after the scenes that black it out on leaving (Title,
+				// and Cultivate reloading in a new time zone) and when returning from Shop or Echo.
+				if( m_StateManager.GetBeforeMainState() == (int)eSceneState.Title ||
+				   	m_StateManager.GetBeforeMainState() == (int)eSceneState.Cultivate ||
+				   	m_StateManager.GetBeforeMainState() == (int)eSceneState.Shop ||
+				   	m_StateManager.GetBeforeMainState() == (int)eSceneState.Echo )
 				{
 					FadeManager.BlackIn( "CURTAIN", 15.0f );
 				}
@@ -598,7 +601,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager> {
 							int time_zone = m_SaveData.time_zone;
 							if( IsTutorial() == true )
 							{
-								time_zone = (int)LightManager.eLightID.Morning;
+								time_zone = (int)LightManager.eLightID.DAYLIGHT;
 							}
 							// 葉っぱ
 							bool is_left = false;
@@ -856,7 +859,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager> {
 							int time_zone = m_SaveData.time_zone;
 							if( IsTutorial() == true )
 							{
-								time_zone = (int)LightManager.eLightID.Morning;
+								time_zone = (int)LightManager.eLightID.DAYLIGHT;
 							}
 
 							// 近づいた時少し小さく / 遠ざかったらデフォルト大で
@@ -1409,7 +1412,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager> {
 									int time_zone = m_SaveData.time_zone;
 									if( IsTutorial() == true )
 									{
-										time_zone = (int)LightManager.eLightID.Morning;
+										time_zone = (int)LightManager.eLightID.DAYLIGHT;
 									}
 									// 葉っぱ
 									bool is_left = false;
@@ -1597,7 +1600,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager> {
 									int time_zone = m_SaveData.time_zone;
 									if( IsTutorial() == true )
 									{
-										time_zone = (int)LightManager.eLightID.Morning;
+										time_zone = (int)LightManager.eLightID.DAYLIGHT;
 									}
 									// 葉っぱ
 									bool is_left = false;
@@ -1793,7 +1796,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager> {
 							int time_zone = m_SaveData.time_zone;
 							if( IsTutorial() == true )
 							{
-								time_zone = (int)LightManager.eLightID.Morning;
+								time_zone = (int)LightManager.eLightID.DAYLIGHT;
 							}
 							
 							// 横
@@ -1867,7 +1870,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager> {
 								int time_zone = m_SaveData.time_zone;
 								if( IsTutorial() == true )
 								{
-									time_zone = (int)LightManager.eLightID.Morning;
+									time_zone = (int)LightManager.eLightID.DAYLIGHT;
 								}
 								// 葉っぱ
 								bool is_left = false;
@@ -2319,7 +2322,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager> {
 		case (int)eSubState.BonsaiLvUp:
 			// The level-up window stays up until its animation ends, and touch is re-enabled only
 			// then.
-			if( UIManager.IsAnimEnd( UIManager.eUIID.UI12LY0000_BONLVUP ) == true )
+			if( UIManager.IsAnimEnd( UIManager.eUIID.UI12LY0000_BONLVUP, 0 ) == true )
 			{
 					UIManager.DeleteUIObj( UIManager.eUIID.UI12LY0000_BONLVUP, 0 );
 

@@ -4,6 +4,15 @@ internal class StateManager
 {
     private const string c_ClassName = "StateManager";
 
+    /// <summary>
+    /// アイテムの状態フラグ(item_state のビット)
+    /// </summary>
+    public enum eItemState
+    {
+        New = 1 << 2,           // 解放されたNEW
+        NewRelease = 1 << 3,    // 解放演出済み
+    }
+
     private int m_MainState;
     private int m_SubState;
     private int m_BeforeMainState;
