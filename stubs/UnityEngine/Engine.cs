@@ -21,6 +21,9 @@ namespace UnityEngine
 		public static SystemLanguage Language = SystemLanguage.Japanese;
 		public static string MicrophoneFile;
 
+		/// <summary>While true, new objects are assets (prefabs the game copies), not in the scene.</summary>
+		public static bool MakingAssets;
+
 		/// <summary>True once Application.Quit was called.</summary>
 		public static bool HasQuit { get; internal set; }
 
@@ -48,14 +51,6 @@ namespace UnityEngine
 			global::GoogleIAB.Reset();
 			global::NativePlugin.Reset();
 			global::MesWindow.Reset();
-		}
-
-		/// <summary>Takes an object and its children out of the scene: a prefab or asset that only gets copied.</summary>
-		public static void MarkAsset(GameObject go)
-		{
-			List<GameObject> all = new List<GameObject>();
-			go.Collect(all);
-			foreach (GameObject g in all) { g.m_InScene = false; s_Scene.Remove(g); }
 		}
 
 		/// <summary>Puts an object made as an asset into the scene, as a scene's object wakes on load.</summary>
@@ -89,8 +84,12 @@ namespace UnityEngine
 		{
 			if (HasQuit) return;
 			Time.Advance();
-			foreach (MonoBehaviour mb in Behaviours())
-				if (!mb.m_Started && Runs(mb)) { mb.m_Started = true; SendMessage(mb, "Start"); }
+			// Behaviours made by a Start are started too before the frame's Updates, as Unity does.
+			for (bool started = true; started; ) {
+				started = false;
+				foreach (MonoBehaviour mb in Behaviours())
+					if (!mb.m_Started && Runs(mb)) { mb.m_Started = true; started = true; SendMessage(mb, "Start"); }
+			}
 			foreach (MonoBehaviour mb in Behaviours()) if (mb.m_Started && Runs(mb)) SendMessage(mb, "Update");
 			foreach (Coroutine co in s_Coroutines.ToArray()) {
 				if (co.m_Done) continue;

@@ -15,7 +15,7 @@ namespace UnityEngine
 		internal bool m_Destroyed;
 		string m_Name = "";
 
-		public string name { get { return m_Name; } set { m_Name = value ?? ""; } }
+		public virtual string name { get { return m_Name; } set { m_Name = value ?? ""; } }
 		public int GetInstanceID() { return m_InstanceID; }
 		public override string ToString() { return name; }
 
@@ -122,7 +122,7 @@ namespace UnityEngine
 		Transform m_Transform;
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, true) { }
+		public GameObject(string name) : this(name, !Engine.MakingAssets) { }
 		internal GameObject(string name, bool inScene)
 		{
 			this.name = name;
@@ -199,6 +199,8 @@ namespace UnityEngine
 	{
 		internal GameObject m_GameObject;
 		public GameObject gameObject { get { return m_GameObject; } }
+		/// <summary>A component goes by its object's name.</summary>
+		public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
 		public Transform transform { get { return m_GameObject.transform; } }
 		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
