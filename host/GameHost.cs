@@ -71,7 +71,7 @@ public class GameHost
 			switch (a[0]) {
 			case "tap": Hold(F(a[1]), F(a[2]), 3f / 60f); break;
 			case "hold": Hold(F(a[1]), F(a[2]), F(a[3])); break;
-			case "swipe": Swipe(F(a[1]), F(a[2]), F(a[3]), F(a[4]), a.Length > 5 ? F(a[5]) : 0.3f); break;
+			case "swipe": Swipe(F(a[1]), F(a[2]), F(a[3]), F(a[4]), a.Length > 5 ? F(a[5]) : 0.2f); break;
 			case "pinch": Pinch(F(a[1]), F(a[2]), F(a[3]), F(a[4])); break;
 			case "back": Input.SetKeyUp(KeyCode.Escape); Frames(1); break;
 			case "dialog":
@@ -159,7 +159,10 @@ public class GameHost
 				if (c.gameObject != go) continue;
 				Vector3 p = cam.WorldToScreenPoint(Center((Collider)c));
 				bool on = p.z > 0 && p.x >= 0 && p.x <= Engine.ScreenWidth && p.y >= 0 && p.y <= Engine.ScreenHeight;
-				sb.AppendFormat("collider {0} {1} at {2}{3}\n", go.tag, PathOf(go), Point(p), on ? "" : " (off screen)");
+				Ray ray = cam.ScreenPointToRay(p);
+				RaycastHit hit;
+				string hidden = on && Physics.Raycast(ray.origin, ray.direction, out hit, Mathf.Infinity, cam.cullingMask) && hit.collider != c ? " (behind " + hit.collider.tag + ")" : "";
+				sb.AppendFormat("collider {0} {1} at {2}{3}{4}\n", go.tag, PathOf(go), Point(p), on ? "" : " (off screen)", hidden);
 			}
 		}
 		MesWindow.Dialog dialog = MesWindow.Current;

@@ -34,7 +34,8 @@ public static class SceneBuilder
 			GameObject holder = Make.Child(null, "bg_anim" + i);
 			scene.m_BgAnimation[i] = Make.Anim(holder, false, ("bg_anim" + i, 1.0f));
 		}
-		scene.m_CharaAnimation = new Animation[0];
+		// The one motion clip the data's motion script plays on a character (second-long, once).
+		scene.m_CharaAnimation = new Animation[] { Make.Anim(Make.Child(null, "chara_anim0"), false, ("chara_anim0", 1.0f)) };
 		scene.m_ItemAnimation = new Animation[0];
 		scene.m_UI = UiPlaceholders.Build();
 		scene.m_Ad = AdManager();
@@ -88,7 +89,8 @@ public static class SceneBuilder
 
 	/// <summary>
 	/// A sky, room or bonsai. A bonsai carries an Animation for its swings and a hidden
-	/// "_atari_1" mesh round the tree that the game turns into the tree's tap collider.
+	/// "_atari_1" mesh that the game turns into the tree's tap collider: its trunk, a column up
+	/// through the tree, which hides a Galviro only when it stands right behind it.
 	/// </summary>
 	static GameObject Background(string name)
 	{
@@ -100,7 +102,7 @@ public static class SceneBuilder
 			GameObject atari = Make.Child(root, name + "_atari_1");
 			atari.AddComponent<MeshRenderer>();
 			Mesh mesh = new Mesh { name = name + "_atari" };
-			mesh.vertices = new Vector3[] { new Vector3(-60f, 0f, -40f), new Vector3(60f, 200f, 40f) };
+			mesh.vertices = new Vector3[] { new Vector3(-6f, 0f, -6f), new Vector3(6f, 210f, 6f) };
 			mesh.RecalculateBounds();
 			atari.AddComponent<MeshFilter>().sharedMesh = mesh;
 		}

@@ -15,7 +15,8 @@ they are NOT the game's real data. Formats (little-endian, endian byte = 1):
   table: char id[16], i32 hsize, u8 align, u8 endian, i16 bnum(1); i32 body offset,
          i32 body size; records padded to a multiple of align (4), laid out as Marshal.SizeOf
   GPD:   "GPD ", u8 level, i32 n, n x (i32 gen_id, f32 x, y, z); world position is (-x, y, -z)
-  ASB:   "ASB", u8 endian, i32 count, i32 offset[count], code (u8 cond, u8 op; op 0 = Return)
+  ASB:   "ASB", u8 endian, i32 count, i32 offset[count], code (u8 cond, u8 op; op 0 = Return;
+         the motion script plays the character's clip once, op 14, as each motion starts)
 Standard library only.
 """
 import os
@@ -37,10 +38,18 @@ def table(tag, fmt, rows):
     return struct.pack('<16siBBhii', s(tag, 16), 24, ALIGN, 1, 1, 32, len(body)) + body
 
 
-def asb(count):  # count scripts, each a single Return
-    code_at = 8 + 4 * count
-    return b'ASB\x01' + struct.pack('<i', count) + b''.join(
-        struct.pack('<i', code_at + 2 * i) for i in range(count)) + b'\0\0' * count
+def asb(*scripts):  # one entry per script's code bytes
+    at = 8 + 4 * len(scripts)
+    offsets = []
+    for code in scripts:
+        offsets.append(at)
+        at += len(code)
+    return b'ASB\x01' + struct.pack('<i', len(scripts)) + b''.join(
+        struct.pack('<i', o) for o in offsets) + b''.join(scripts)
+
+
+RETURN = b'\0\0'                       # cond 0, op 0 Return
+PLAY_ANIM = b'\0\x0e\0\0' + RETURN    # op 14 PlayAnimation: clip 0 of the character's clips, once
 
 
 # spuitinfo.bin, SpuitInfo.BODY (98 B): id, UseKp, Name, Effect/InsectPest/Fall/Tank H:M:S,
@@ -59,15 +68,15 @@ SPUIT_ROWS = [
 # full, pest interval H:M:S, UpDownMove/Rotate/Pinch/ZoomBar rates.
 BONSAI = '<hBxhhhhffff9B3xffff'
 BONSAI_ROWS = [
-    (1, 1, 3, 3, 1, 1, 60.0, 160.0, 200.0, 362.0, 0, 0, 15, 0, 0, 30, 0, 0, 20, 0.5, 0.1, 0.5, 1.0),
-    (2, 2, 3, 3, 1, 1, 60.0, 160.0, 200.0, 362.0, 0, 0, 15, 0, 0, 30, 0, 0, 20, 0.5, 0.1, 0.5, 1.0),
-    (3, 3, 4, 4, 2, 2, 60.0, 160.0, 200.0, 362.0, 0, 0, 15, 0, 0, 30, 0, 0, 20, 0.5, 0.1, 0.5, 1.0),
-    (4, 4, 4, 4, 2, 2, 60.0, 160.0, 200.0, 362.0, 0, 0, 12, 0, 0, 30, 0, 0, 20, 0.5, 0.1, 0.5, 1.0),
-    (5, 5, 5, 5, 2, 2, 60.0, 160.0, 200.0, 362.0, 0, 0, 12, 0, 0, 30, 0, 0, 20, 0.5, 0.1, 0.5, 1.0),
-    (6, 6, 5, 5, 2, 2, 60.0, 160.0, 200.0, 362.0, 0, 0, 12, 0, 0, 30, 0, 0, 20, 0.5, 0.1, 0.5, 1.0),
-    (7, 7, 6, 6, 3, 3, 60.0, 160.0, 200.0, 362.0, 0, 0, 10, 0, 0, 30, 0, 0, 20, 0.5, 0.1, 0.5, 1.0),
-    (8, 8, 6, 6, 3, 3, 60.0, 160.0, 200.0, 362.0, 0, 0, 10, 0, 0, 30, 0, 0, 20, 0.5, 0.1, 0.5, 1.0),
-    (9, 9, 6, 6, 3, 3, 60.0, 160.0, 200.0, 362.0, 0, 0, 10, 0, 0, 30, 0, 0, 20, 0.5, 0.1, 0.5, 1.0),
+    (1, 1, 3, 3, 1, 1, 60.0, 160.0, 200.0, 362.0, 0, 0, 15, 0, 0, 30, 0, 0, 20, 0.5, 0.3, 0.5, 1.0),
+    (2, 2, 3, 3, 1, 1, 60.0, 160.0, 200.0, 362.0, 0, 0, 15, 0, 0, 30, 0, 0, 20, 0.5, 0.3, 0.5, 1.0),
+    (3, 3, 4, 4, 2, 2, 60.0, 160.0, 200.0, 362.0, 0, 0, 15, 0, 0, 30, 0, 0, 20, 0.5, 0.3, 0.5, 1.0),
+    (4, 4, 4, 4, 2, 2, 60.0, 160.0, 200.0, 362.0, 0, 0, 12, 0, 0, 30, 0, 0, 20, 0.5, 0.3, 0.5, 1.0),
+    (5, 5, 5, 5, 2, 2, 60.0, 160.0, 200.0, 362.0, 0, 0, 12, 0, 0, 30, 0, 0, 20, 0.5, 0.3, 0.5, 1.0),
+    (6, 6, 5, 5, 2, 2, 60.0, 160.0, 200.0, 362.0, 0, 0, 12, 0, 0, 30, 0, 0, 20, 0.5, 0.3, 0.5, 1.0),
+    (7, 7, 6, 6, 3, 3, 60.0, 160.0, 200.0, 362.0, 0, 0, 10, 0, 0, 30, 0, 0, 20, 0.5, 0.3, 0.5, 1.0),
+    (8, 8, 6, 6, 3, 3, 60.0, 160.0, 200.0, 362.0, 0, 0, 10, 0, 0, 30, 0, 0, 20, 0.5, 0.3, 0.5, 1.0),
+    (9, 9, 6, 6, 3, 3, 60.0, 160.0, 200.0, 362.0, 0, 0, 10, 0, 0, 30, 0, 0, 20, 0.5, 0.3, 0.5, 1.0),
 ]
 
 # kodamainfo.bin, GalviroInfo.BODY (396 B), index = eCharaID (CharacterManager.cs). Per record:
@@ -238,8 +247,8 @@ def main():
         ('lightinfo.bin', table('KODAMA_LIGHTINFO', LIGHT, LIGHT_ROWS)),
         ('uv_anim.bin', table('KODAMA_UVANIM', UVANIM, UVANIM_ROWS)),
         ('play.bin', table('KODAMA_PLAY', PLAY, PLAY_ROWS)),
-        ('uv_anim_script.bin', asb(1)),
-        ('play_script.bin', asb(1)),
+        ('uv_anim_script.bin', asb(PLAY_ANIM)),
+        ('play_script.bin', asb(RETURN)),
     ] + [('GPD%02d.bin' % level, gpd(level)) for level in range(1, 10)]
     path = os.path.join(root, 'StreamingAssets', 'Bin', 'file.pkd')
     os.makedirs(os.path.dirname(path), exist_ok=True)
