@@ -4,6 +4,9 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
+// The engine stand-in is one scene per process: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// Starts the game as the host does, on a fresh save folder, and reads its screen as the player
 /// reads it: the texts, and the places of the named buttons to tap.
@@ -58,4 +61,31 @@ public class Play
 	}
 
 	public bool Shows(string text) { return Screen.Contains(text); }
+
+	/// <summary>The screen point of the first collider with the tag that is on screen and not hidden, or null.</summary>
+	public float[] Collider(string tag)
+	{
+		foreach (Match m in Regex.Matches(Screen, "^collider " + tag + " \\S+ at \\((-?\\d+),(-?\\d+)\\)$", RegexOptions.Multiline)) {
+			float[] p = { float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture) };
+			return p;
+		}
+		return null;
+	}
+
+	/// <summary>Taps the first shown collider with the tag.</summary>
+	public string TapCollider(string tag)
+	{
+		float[] p = Collider(tag);
+		Assert.True(p != null, "no " + tag + " to tap:\n" + Screen);
+		return Do(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", p[0], p[1]));
+	}
+
+	/// <summary>Waits, half a second at a time, until the screen shows the text.</summary>
+	public void WaitFor(string text, float seconds = 10f)
+	{
+		for (float t = 0f; !Screen.Contains(text); t += 0.5f) {
+			Assert.True(t < seconds, "never showed " + text + ":\n" + Screen);
+			Do("wait 0.5");
+		}
+	}
 }

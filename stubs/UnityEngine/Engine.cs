@@ -36,7 +36,7 @@ namespace UnityEngine
 		/// <summary>Empties the scene and starts the clocks and the reports again.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in s_Scene.ToArray()) if (go.transform.parent == null) DestroyNow(go);
+			foreach (GameObject go in s_Scene.ToArray()) if (!go.m_Destroyed && (object)go.transform.m_Parent == null) DestroyNow(go);
 			s_Scene.Clear();
 			s_DestroyQueue.Clear();
 			s_Coroutines.Clear();
@@ -125,7 +125,7 @@ namespace UnityEngine
 		internal static void DestroyNow(Object obj)
 		{
 			GameObject go = obj as GameObject;
-			if (go == null) {
+			if ((object)go == null) {
 				Component c = (Component)obj;
 				if (c is Transform) return;
 				c.m_Destroyed = true;
@@ -145,7 +145,7 @@ namespace UnityEngine
 				g.m_Destroyed = true;
 				s_Scene.Remove(g);
 			}
-			if (go.transform.m_Parent != null) go.transform.m_Parent.m_Children.Remove(go.transform);
+			if ((object)go.transform.m_Parent != null) go.transform.m_Parent.m_Children.Remove(go.transform);
 		}
 
 		internal static MethodInfo FindMethod(Type type, string name)

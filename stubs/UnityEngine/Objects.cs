@@ -227,17 +227,17 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
 		public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
 		public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
-		internal Vector3 lossyScale { get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); } }
+		internal Vector3 lossyScale { get { return (object)m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); } }
 
 		public Vector3 position
 		{
-			get { return m_Parent == null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition); }
-			set { m_LocalPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value); }
+			get { return (object)m_Parent == null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition); }
+			set { m_LocalPosition = (object)m_Parent == null ? value : m_Parent.InverseTransformPoint(value); }
 		}
 		public Quaternion rotation
 		{
-			get { return m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
-			set { m_LocalRotation = m_Parent == null ? value : m_Parent.rotation.inverse * value; }
+			get { return (object)m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
+			set { m_LocalRotation = (object)m_Parent == null ? value : m_Parent.rotation.inverse * value; }
 		}
 		internal Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		internal Vector3 InverseTransformPoint(Vector3 p)
@@ -254,7 +254,7 @@ namespace UnityEngine
 			set {
 				Vector3 pos = position;
 				Quaternion rot = rotation;
-				if (m_Parent != null) m_Parent.m_Children.Remove(this);
+				if ((object)m_Parent != null) m_Parent.m_Children.Remove(this);
 				m_Parent = value;
 				if (value != null) value.m_Children.Add(this);
 				position = pos;
