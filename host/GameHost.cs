@@ -20,7 +20,8 @@ public class GameHost
 	public bool RealTime;
 
 	readonly string m_SaveDir;
-	DateTime m_FilesSeen;
+	/// <summary>Each file of the save folder as last seen (its time and content), to tell what was written.</summary>
+	readonly Dictionary<string, string> m_Files = new Dictionary<string, string>();
 	long m_NextFrameTicks;
 
 	/// <param name="data">the folder holding Bin/file.pkd; Resources/ is its sibling</param>
@@ -30,6 +31,7 @@ public class GameHost
 		data = Path.GetFullPath(data);
 		m_SaveDir = Path.GetFullPath(save);
 		Directory.CreateDirectory(m_SaveDir);
+		FilesWritten(null);
 		Engine.Reset();
 		Engine.StreamingAssetsPath = data;
 		Engine.ResourcesPath = Path.Combine(Path.GetDirectoryName(data.TrimEnd('/')), "Resources");
@@ -39,7 +41,6 @@ public class GameHost
 		Engine.ScreenHeight = height;
 		Engine.Language = lang == "en" ? SystemLanguage.English : SystemLanguage.Japanese;
 		Engine.MicrophoneFile = mic == null ? null : Path.GetFullPath(mic);
-		m_FilesSeen = DateTime.Now;
 		SceneBuilder.Build();
 	}
 
@@ -168,12 +169,19 @@ public class GameHost
 		MesWindow.Dialog dialog = MesWindow.Current;
 		if (dialog != null) sb.AppendFormat("dialog \"{0}\" \"{1}\" buttons {2}\n", dialog.Title, dialog.Message, dialog.Buttons);
 		foreach (KeyValuePair<string, string> report in Engine.TakeReports()) sb.AppendFormat("{0}: {1}\n", report.Key, report.Value);
-		DateTime now = DateTime.Now;
-		foreach (string f in Directory.GetFiles(m_SaveDir, "*", SearchOption.AllDirectories)) {
-			if (File.GetLastWriteTime(f) >= m_FilesSeen) sb.AppendFormat("written: {0}\n", Path.GetRelativePath(m_SaveDir, f));
-		}
-		m_FilesSeen = now;
+		FilesWritten(sb);
 		return sb.ToString();
+	}
+
+	/// <summary>Tells (when sb is given) each file of the save folder made or changed since the last look.</summary>
+	void FilesWritten(StringBuilder sb)
+	{
+		foreach (string f in Directory.GetFiles(m_SaveDir, "*", SearchOption.AllDirectories)) {
+			string seen = File.GetLastWriteTimeUtc(f).Ticks + ":" + Convert.ToBase64String(System.Security.Cryptography.SHA1.HashData(File.ReadAllBytes(f)));
+			string before;
+			if (sb != null && (!m_Files.TryGetValue(f, out before) || before != seen)) sb.AppendFormat("written: {0}\n", Path.GetRelativePath(m_SaveDir, f));
+			m_Files[f] = seen;
+		}
 	}
 
 	/// <summary>The camera that draws a layer: the deepest one whose culling mask holds it.</summary>

@@ -20,4 +20,44 @@ public class StartTests
 		Assert.Contains("text \"M021_00\"", play.Screen);
 		Assert.DoesNotContain("error:", play.Screen);
 	}
+
+	[Fact]
+	public void TheSaveIsLoadedBackOnTheNextStart()
+	{
+		Play play = new Play();
+		play.Do("tap 320 600");
+		play.WaitFor("\"M021_00\"");
+		play.Tap(Tutorial.c_Ok);
+		play.WaitFor("collider ColliTwincle");
+		Assert.Contains("written: Save/save.bin", play.Screen);
+		play.Do("quit");
+
+		// The tutorial goes on from the step saved, not from its start.
+		Play again = new Play(play.SaveDir);
+		again.Do("tap 320 600");
+		again.WaitFor("collider ColliTwincle");
+		Assert.DoesNotContain("\"M021_00\"", again.Screen);
+	}
+
+	[Fact]
+	public void BackOpensTheQuitDialogWhichGoesOnOrQuits()
+	{
+		Play play = new Play();
+		Tutorial.PlayThrough(play);
+		play.Do("back");
+		Assert.DoesNotContain("dialog", play.Screen);
+
+		Play again = new Play(play.SaveDir);
+		again.Do("tap 320 600");
+		again.WaitFor("UI02LY0002_BTNZOOM");
+		again.Do("back");
+		Assert.Contains("buttons 2", again.Screen);
+		again.Do("dialog 1");
+		Assert.False(again.Host.HasQuit);
+		Assert.DoesNotContain("buttons 2", again.Screen);
+		again.Do("back");
+		again.Do("dialog 2");
+		Assert.True(again.Host.HasQuit);
+		Assert.Contains("written: Save/save.bin", again.Screen);
+	}
 }
