@@ -19,4 +19,48 @@ public class TutorialTests
 		again.Tap("UI01LY0000_BTNSHOP(Clone)/btn");
 		again.WaitFor("UI04LY0002_SHOPBG");
 	}
+
+	[Fact]
+	public void OkMovesOnlyToTheStepTheWindowPrepared()
+	{
+		Play play = new Play();
+		play.Do("tap 320 600");
+		play.WaitFor("\"M021_00\"");
+		play.Tap(Tutorial.c_Ok);
+		play.Do("wait 1");
+		// Step 3: the twinkle to tap, no further window and no Galviro yet.
+		Assert.Contains("collider ColliTwincle", play.Screen);
+		Assert.DoesNotContain(Tutorial.c_Ok, play.Screen);
+		Assert.DoesNotContain("collider ColliGalviro", play.Screen);
+		// With no window open, a tap where OK was moves nothing on.
+		play.Do("tap 320 653");
+		play.Do("wait 1");
+		Assert.Contains("collider ColliTwincle", play.Screen);
+		Assert.DoesNotContain("collider ColliGalviro", play.Screen);
+		// Step 4's window leads to catching the Galviro, not past it to the turn of step 5.
+		play.TapCollider("ColliTwincle");
+		play.WaitFor("\"M021_02\"");
+		play.Tap(Tutorial.c_Ok);
+		play.Do("wait 1");
+		Assert.Contains("collider ColliGalviro", play.Screen);
+		Assert.DoesNotContain("UI10LY0001_HANDROLL", play.Screen);
+	}
+
+	[Fact]
+	public void TheMainButtonsAreDimmedAndOffDuringTheTutorial()
+	{
+		Play play = new Play();
+		play.Do("tap 320 600");
+		play.WaitFor("\"M021_00\"");
+		play.Tap(Tutorial.c_Ok);
+		play.WaitFor("collider ColliTwincle");
+		foreach (string button in new[] { "UI01LY0000_BTNSHOP", "UI01LY0003_BTNTUTORIAL" }) {
+			Assert.Matches(button + "\\(Clone\\)/btn .* color=\\(0.25,0.25,0.25,0.5\\)", play.Screen);
+			play.Tap(button + "(Clone)/btn");
+			play.Do("wait 1");
+			Assert.Contains("collider ColliTwincle", play.Screen);
+			Assert.DoesNotContain("UI04LY0002_SHOPBG", play.Screen);
+			Assert.DoesNotContain("UI00LY0003_BTNLARGE", play.Screen);
+		}
+	}
 }
