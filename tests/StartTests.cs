@@ -10,6 +10,7 @@ public class StartTests
 		Play play = new Play();
 		Assert.NotNull(play.Rect("UI00LY0000_TITLE(Clone)/tree"));
 		Assert.NotNull(play.Rect("UI00LY0001_BTNMORE(Clone)/btn"));
+		play.WaitFor("UI00LY0000_TITLE(Clone)/start");
 		play.Do("tap 320 600");
 		play.Do("wait 1");
 		Assert.Contains("collider ColliBonsai", play.Screen);
@@ -50,6 +51,8 @@ public class StartTests
 		Play again = new Play(play.SaveDir);
 		again.Do("tap 320 600");
 		again.WaitFor("UI02LY0002_BTNZOOM");
+		// The points the tutorial earned are kept.
+		Assert.Matches("KPPLATE\\(Clone\\)/num\\d .* tex=galviro_num[1-9]", again.Screen);
 		again.Do("back");
 		Assert.Contains("buttons 2", again.Screen);
 		again.Do("dialog 1");
