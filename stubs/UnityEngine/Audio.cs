@@ -67,7 +67,6 @@ namespace UnityEngine
 			if (clip == null) return;
 			Engine.Report("sound", clip.name + " volume " + (volume * volumeScale).ToString("0.00") + (mute ? " muted" : ""));
 		}
-		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
 		public void Stop() { m_End = -1f; }
 		public bool isPlaying { get { return m_End >= 0f && (loop || Time.realtimeSinceStartup < m_End); } }
 	}

@@ -74,7 +74,7 @@ namespace UnityEngine
 		internal static void Report(string kind, string text) { s_Reports.Add(new KeyValuePair<string, string>(kind, text)); }
 
 		/// <summary>Sends a message (OnApplicationPause, OnApplicationFocus …) to every behaviour.</summary>
-		public static void Broadcast(string message, params object[] args)
+		internal static void Broadcast(string message, params object[] args)
 		{
 			foreach (MonoBehaviour mb in Behaviours()) if (mb.m_Awake) SendMessage(mb, message, args);
 		}

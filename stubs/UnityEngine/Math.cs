@@ -9,11 +9,8 @@ namespace UnityEngine
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
-		public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
-		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
+		public static float Distance(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y).magnitude; }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
@@ -23,7 +20,6 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
 		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
@@ -36,17 +32,14 @@ namespace UnityEngine
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).magnitude < 1e-5f; }
-		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
-		public override bool Equals(object o) { return o is Vector3 && this == (Vector3)o; }
-		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
 		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 
 	public struct Quaternion
 	{
-		public float x, y, z, w;
-		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+		public float x;
+		internal float y, z, w;
+		internal Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 
 		/// <summary>Rotation by z degrees about Z, then x about X, then y about Y, as Unity's Euler.</summary>
@@ -54,7 +47,6 @@ namespace UnityEngine
 		{
 			return Axis(0f, 1f, 0f, y) * Axis(1f, 0f, 0f, x) * Axis(0f, 0f, 1f, z);
 		}
-		public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
 		static Quaternion Axis(float ax, float ay, float az, float deg)
 		{
 			double h = deg * Math.PI / 360.0;
@@ -101,15 +93,14 @@ namespace UnityEngine
 	{
 		public float x, y, width, height;
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-		public bool Contains(Vector2 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
-		public bool Contains(Vector3 p) { return Contains(new Vector2(p.x, p.y)); }
+		public bool Contains(Vector3 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
 		public override string ToString() { return string.Format("(x:{0:F0}, y:{1:F0}, w:{2:F0}, h:{3:F0})", x, y, width, height); }
 	}
 
 	public struct Ray
 	{
 		Vector3 m_Origin, m_Direction;
-		public Ray(Vector3 origin, Vector3 direction) { m_Origin = origin; m_Direction = direction.normalized; }
+		internal Ray(Vector3 origin, Vector3 direction) { m_Origin = origin; m_Direction = direction.normalized; }
 		public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
 		public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
 		internal Vector3 GetPoint(float d) { return m_Origin + m_Direction * d; }
@@ -130,7 +121,6 @@ namespace UnityEngine
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Log(float f) { return (float)Math.Log(f); }
-		public static float Log(float f, float p) { return (float)Math.Log(f, p); }
 		public static float Log10(float f) { return (float)Math.Log10(f); }
 	}
 
@@ -139,7 +129,5 @@ namespace UnityEngine
 		internal static System.Random s_Random = new System.Random();
 		/// <summary>A float between min and max, both included.</summary>
 		public static float Range(float min, float max) { return min + (float)s_Random.NextDouble() * (max - min); }
-		/// <summary>An int from min up to max, max excluded.</summary>
-		public static int Range(int min, int max) { return max <= min ? min : s_Random.Next(min, max); }
 	}
 }

@@ -41,7 +41,6 @@ namespace UnityEngine
 		}
 		public static void DontDestroyOnLoad(Object obj) { }
 
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object FindObjectOfType(Type type)
 		{
 			foreach (GameObject go in Engine.SceneObjects()) {
@@ -61,12 +60,6 @@ namespace UnityEngine
 			if (original is GameObject) return copy;
 			return copy.GetComponent(original.GetType());
 		}
-		public static Object Instantiate(Object original)
-		{
-			GameObject src = original as GameObject ?? ((Component)original).gameObject;
-			return Instantiate(original, src.transform.position, src.transform.rotation);
-		}
-
 		/// <summary>Copies a hierarchy: every object and component, with references inside it remapped.</summary>
 		static GameObject Clone(GameObject src)
 		{

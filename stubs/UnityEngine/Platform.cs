@@ -9,7 +9,7 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public const float c_FrameSeconds = 1f / 60f;
+		internal const float c_FrameSeconds = 1f / 60f;
 		public static float timeScale = 1f;
 		public static float deltaTime { get; private set; }
 		public static float time { get; private set; }

@@ -166,7 +166,7 @@ namespace UnityEngine
 		public Vector2 mainTextureOffset;
 		internal Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
 		public Material() { }
-		public Material(Material source)
+		internal Material(Material source)
 		{
 			name = source.name;
 			color = source.color;
@@ -185,7 +185,7 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		bool m_Enabled = true;
-		public Material[] sharedMaterials = new Material[] { new Material() };
+		internal Material[] sharedMaterials = new Material[] { new Material() };
 		bool m_OwnMaterials;
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 		public bool castShadows = true;
@@ -325,7 +325,7 @@ namespace UnityEngine
 	{
 		/// <summary>Seconds the clip plays: the length its curves would give it.</summary>
 		public float length = 1f;
-		public WrapMode wrapMode;
+		internal WrapMode wrapMode;
 	}
 
 	/// <summary>Legacy Animation: named clips, each playing for its length (or for ever when looped).</summary>
@@ -364,8 +364,6 @@ namespace UnityEngine
 			WrapMode mode = wrapMode != WrapMode.Default ? wrapMode : c.wrapMode;
 			return mode == WrapMode.Loop || Time.time < m_Start + c.length;
 		}
-		/// <summary>The clip playing now, for the host's screen.</summary>
-		public string Playing { get { return m_Playing != null && IsPlaying(m_Playing) ? m_Playing : null; } }
 		internal override void OnSceneEnter()
 		{
 			if (clip != null) m_Clips[clip.name] = clip;
