@@ -126,7 +126,9 @@ namespace UnityEngine
 		{
 			GameObject go = obj as GameObject;
 			if ((object)go == null) {
-				Component c = (Component)obj;
+				Component c = obj as Component;
+				// An asset (an AudioClip, a texture) belongs to no object: it is only gone.
+				if ((object)c == null) { obj.m_Destroyed = true; return; }
 				if (c is Transform) return;
 				c.m_Destroyed = true;
 				c.gameObject.m_Components.Remove(c);
