@@ -694,10 +694,9 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager>
 			}
 			else
 			{
-				// The new id is adopted only after the wait, so the delete below removes the
-				// creature from the new slot 1 before it is rebuilt.
-				m_PlayGalviroId = m_SelectGalviroId;
+				// The old creature, done escaping, leaves slot 1; then the new id is adopted.
 				CharacterManager.DeleteCharaObj(m_PlayGalviroId, 1);
+				m_PlayGalviroId = m_SelectGalviroId;
 				BackGroundManager.DeleteBgObjAll();
 				LightManager.DeleteLightSettingAll();
 				// 図鑑
