@@ -1095,8 +1095,8 @@ public class FileManager : SingletonMonoBehaviour<FileManager> {
 
 		//iPhone
 		if( SystemInfo.operatingSystem.Contains("iPhone") ) {
-			// Polled each call: 0 means still saving, so the caller should ask again, while 1 and
-			// 2 only set the message. The return value then depends on album access.
+			// Polled each call: 0 means still saving, so the caller should ask again, and 2 is a
+			// failed save. After 1 the return value depends on album access.
 			int ret = NativePlugin.IsSavePngCameraRoll();
 
 			if( ret == 0 ) {
@@ -1109,6 +1109,7 @@ public class FileManager : SingletonMonoBehaviour<FileManager> {
 			else
 			if( ret == 2 ) {
 				result_message = "iOS...書き込み失敗";
+				return 2;
 			}
 
 			//壁紙画像書き込み中
