@@ -82,10 +82,11 @@ BONSAI_ROWS = [
 # kodamainfo.bin, GalviroInfo.BODY (396 B), index = eCharaID (CharacterManager.cs). Per record:
 # name, bonsai level it first spawns at (0: never), MoveType (0 ground/branch points, 2 branch,
 # 3 hanging, 4 sky), BookNumber, WallPaperNo (caught all -> wallpaper n opens),
-# WallPaperLv (all such Galviro at this level -> wallpaper 8 opens).
+# WallPaperLv (all such Galviro at this level -> wallpaper 8 opens). Galviro 1 is alone in
+# wallpaper 1's group, so the tutorial's catch opens it.
 GALVIRO = [
-    ('GALVIRO01', 1, 0, 1, 1, 2), ('GALVIRO02', 1, 0, 2, 1, 2), ('GALVIRO03', 1, 0, 3, 1, 2),
-    ('GALVIRO04', 1, 0, 4, 1, 2), ('GALVIRO05', 9, 0, 5, 0, 0), ('GALVIRO06', 2, 0, 6, 2, 0),
+    ('GALVIRO01', 1, 0, 1, 1, 2), ('GALVIRO02', 1, 0, 2, 2, 2), ('GALVIRO03', 1, 0, 3, 2, 2),
+    ('GALVIRO04', 1, 0, 4, 2, 2), ('GALVIRO05', 9, 0, 5, 0, 0), ('GALVIRO06', 2, 0, 6, 2, 0),
     ('GALVIRO07', 2, 0, 7, 2, 0), ('GALVIRO08', 2, 0, 8, 2, 0), ('GALVIRO09', 3, 0, 9, 3, 0),
     ('GALVIRO10', 3, 3, 10, 3, 0), ('GALVIRO11', 3, 0, 11, 3, 0), ('GALVIRO12', 4, 0, 12, 4, 0),
     ('GALVIRO13', 4, 2, 13, 4, 0), ('GALVIRO14', 4, 0, 14, 4, 0), ('GALVIRO15', 5, 4, 15, 5, 0),
