@@ -65,10 +65,11 @@ SPUIT_ROWS = [
 # bonsaiinfo.bin, BonsaiInfo.BODY (56 B), index = level - 1.
 # GalviroMax, GalviroTotalMax, InsectPestMax, InsectPestTotalMax, LookAtYMin/Max, ZoomIn/Out,
 # galviro interval H:M:S (the n-th waits n times this), first pest H:M:S after the tree is
-# full, pest interval H:M:S, UpDownMove/Rotate/Pinch/ZoomBar rates.
+# full, pest interval H:M:S, UpDownMove/Rotate/Pinch/ZoomBar rates. Level 1 waits only 2 s for
+# each, so that tests of spawns and pests on the first tree stay short.
 BONSAI = '<hBxhhhhffff9B3xffff'
 BONSAI_ROWS = [
-    (1, 1, 3, 3, 1, 1, 60.0, 160.0, 200.0, 362.0, 0, 0, 15, 0, 0, 30, 0, 0, 20, 0.5, 0.3, 0.5, 1.0),
+    (1, 1, 3, 3, 1, 1, 60.0, 160.0, 200.0, 362.0, 0, 0, 2, 0, 0, 2, 0, 0, 2, 0.5, 0.3, 0.5, 1.0),
     (2, 2, 3, 3, 1, 1, 60.0, 160.0, 200.0, 362.0, 0, 0, 15, 0, 0, 30, 0, 0, 20, 0.5, 0.3, 0.5, 1.0),
     (3, 3, 4, 4, 2, 2, 60.0, 160.0, 200.0, 362.0, 0, 0, 15, 0, 0, 30, 0, 0, 20, 0.5, 0.3, 0.5, 1.0),
     (4, 4, 4, 4, 2, 2, 60.0, 160.0, 200.0, 362.0, 0, 0, 12, 0, 0, 30, 0, 0, 20, 0.5, 0.3, 0.5, 1.0),
