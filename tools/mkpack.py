@@ -127,12 +127,14 @@ def kodama_row(i, name, level, move, book, wp_no, wp_lv):
 # UnlockId1/2 (1-30 book number caught, 31-39 bonsai level >= id-30), ShopNumber, name.
 # Tree upgrades 1..8 are bought in the order the shop dialog allows (SceneManager.5.cs):
 # 3, 4, 1, 5, 6, 2, 7, 8, each raising the bonsai level by one.
+# TREE_LV2, BIRDLIME and GROWTH cost no more than the points the tutorial leaves (7) and the
+# bird-lime lasts seconds, so the shop can be played through without waiting for catches.
 ITEM = '<hBBiiBB2xiiiBBBBB40s120s40s3xi'
 ITEMS = [
     (1, 10, 0, 0, 0, 0, 0, 0, 0, 1, 'BONSAI'),       # owned from the start, shown sold
     (1, 90, 0, 0, 0, 0, 5, 11, 0, 4, 'TREE_LV4'),    # 3rd upgrade: level 3 -> 4
     (1, 180, 0, 0, 0, 0, 7, 22, 0, 7, 'TREE_LV7'),   # 6th: 6 -> 7
-    (1, 30, 0, 0, 0, 0, 1, 4, 0, 2, 'TREE_LV2'),     # 1st: 1 -> 2
+    (1, 4, 0, 0, 0, 0, 1, 1, 0, 2, 'TREE_LV2'),      # 1st: 1 -> 2 (the tutorial's catch opens it)
     (1, 60, 0, 0, 0, 0, 4, 8, 0, 3, 'TREE_LV3'),     # 2nd: 2 -> 3
     (1, 120, 0, 0, 0, 0, 2, 14, 0, 5, 'TREE_LV5'),   # 4th: 4 -> 5
     (1, 150, 0, 0, 0, 0, 6, 18, 0, 6, 'TREE_LV6'),   # 5th: 5 -> 6
@@ -157,8 +159,8 @@ ITEMS = [
     (2, 500, 1, 1200, 0, 0, 0, 0, 0, 105, 'POINTS_L'),
     (2, 15, 0, 1, 0, 10, 0, 33, 0, 106, 'MEDIUM1'),  # A: index 1, Hp x0.7 for B h C min
     (2, 30, 0, 2, 0, 30, 0, 35, 0, 107, 'MEDIUM2'),  # A: index 2, Hp x0.5
-    (2, 10, 0, 0, 10, 0, 0, 32, 0, 108, 'BIRDLIME'),  # escape time x1.3 for A:B:C
-    (2, 50, 0, 0, 0, 0, 0, 1, 0, 109, 'GROWTH'),     # one caught Galviro gains a level
+    (2, 1, 0, 0, 0, 3, 0, 32, 0, 108, 'BIRDLIME'),   # escape time x1.3 for A:B:C (3 s)
+    (2, 5, 0, 0, 0, 0, 0, 1, 0, 109, 'GROWTH'),      # one caught Galviro gains a level
 ]
 
 
