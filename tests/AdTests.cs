@@ -6,7 +6,6 @@ using Xunit;
 /// <summary>The ads (nend in Japanese, AdMob and Melletia otherwise) and the title's More button.</summary>
 public class AdTests
 {
-	const string c_Bonsai = "UI02LY0002_BTNZOOM";
 	const string c_Help = "\"M002_00\"";
 
 	/// <summary>Runs a command, then waits until the screen shows the text; returns all it printed meanwhile.</summary>
@@ -39,10 +38,10 @@ public class AdTests
 	/// </summary>
 	static List<string> Entries(Play play, int count)
 	{
-		List<string> entries = new List<string> { Seen(play, "tap 320 600", c_Bonsai) };
+		List<string> entries = new List<string> { Seen(play, "tap 320 600", Tutorial.c_Bonsai) };
 		while (entries.Count < count) {
 			entries.Add(Seen(play, TapHelp(play), c_Help));
-			entries.Add(Seen(play, "back", c_Bonsai));
+			entries.Add(Seen(play, "back", Tutorial.c_Bonsai));
 		}
 		return entries;
 	}
@@ -73,13 +72,13 @@ public class AdTests
 		Assert.DoesNotContain("nend icon", tutorial);
 
 		Play again = PastTheTutorial("ja");
-		string bonsai = Seen(again, "tap 320 600", c_Bonsai);
+		string bonsai = Seen(again, "tap 320 600", Tutorial.c_Bonsai);
 		Assert.Contains("ad: nend banner shown", bonsai);
 		Assert.Contains("ad: nend icon shown", bonsai);
 		string help = Seen(again, TapHelp(again), c_Help);
 		Assert.Contains("ad: nend icon hidden", help);
 		Assert.DoesNotContain("nend banner hidden", help);
-		Assert.Contains("ad: nend icon shown", Seen(again, "back", c_Bonsai));
+		Assert.Contains("ad: nend icon shown", Seen(again, "back", Tutorial.c_Bonsai));
 	}
 
 	[Fact]

@@ -19,11 +19,7 @@ public class DescriptionTests
 	/// <summary>Plays the tutorial (its catch opens wallpaper 1), starts again and taps the Tutorial button.</summary>
 	static Play OpenDescription()
 	{
-		Play first = new Play();
-		Tutorial.PlayThrough(first);
-		Play play = new Play(first.SaveDir);
-		play.Do("tap 320 600");
-		play.WaitFor("UI02LY0002_BTNZOOM");
+		Play play = Tutorial.OnTheBonsai();
 		play.Tap("UI01LY0003_BTNTUTORIAL(Clone)/btn");
 		play.WaitFor(c_Large);
 		return play;
@@ -99,7 +95,7 @@ public class DescriptionTests
 			Assert.Equal(6, Regex.Matches(play.Screen, Regex.Escape(c_Large)).Count);
 		}
 		play.Do("back");
-		play.WaitFor("UI02LY0002_BTNZOOM");
+		play.WaitFor(Tutorial.c_Bonsai);
 		Assert.DoesNotContain(c_Large, play.Screen);
 		Assert.DoesNotContain("error:", play.Screen);
 	}
@@ -129,7 +125,7 @@ public class DescriptionTests
 		Assert.InRange(Volume(again, "KO_TITLE"), bgm / c_FullBar - 0.01f, bgm / c_FullBar + 0.01f);
 		again.Do("tap 320 600");
 		Assert.Equal(0f, Volume(again, "KO_SE_START"));
-		again.WaitFor("UI02LY0002_BTNZOOM");
+		again.WaitFor(Tutorial.c_Bonsai);
 		again.Tap("UI01LY0003_BTNTUTORIAL(Clone)/btn");
 		again.WaitFor(c_Large);
 		TapLarge(again, c_Sound);
@@ -166,7 +162,7 @@ public class DescriptionTests
 			play.Tap("vol_Master/" + master);
 			play.Tap(c_PageOk);
 			play.Do("back");
-			play.WaitFor("UI02LY0002_BTNZOOM");
+			play.WaitFor(Tutorial.c_Bonsai);
 			play.Tap("UI01LY0003_BTNTUTORIAL(Clone)/btn");
 			play.WaitFor(c_Large);
 			float expected = master == "btnL" ? 0f : 1f;

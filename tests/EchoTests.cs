@@ -12,9 +12,7 @@ public class EchoTests
 	/// <summary>From the title of a save past the tutorial, through the bonsai screen, into the Book.</summary>
 	static Play OpenBook(string saveDir, string mic = null)
 	{
-		Play play = new Play(saveDir, mic: mic);
-		play.Do("tap 320 600");
-		play.WaitFor("UI02LY0002_BTNZOOM");
+		Play play = Tutorial.OnTheBonsai(saveDir, mic: mic);
 		play.Tap("UI01LY0002_BTNBOOK(Clone)/btn");
 		play.WaitFor(c_Description);
 		return play;
@@ -75,7 +73,7 @@ public class EchoTests
 		Assert.DoesNotContain("error:", play.Screen);
 
 		play.Do("back");
-		play.WaitFor("UI02LY0002_BTNZOOM");
+		play.WaitFor(Tutorial.c_Bonsai);
 		Assert.DoesNotContain("UI06LY0003_ZUKANINFO", play.Screen);
 	}
 
@@ -146,7 +144,7 @@ public class EchoTests
 
 		// Leaving stops the microphone and goes back to the bonsai screen.
 		play.Do("back");
-		play.WaitFor("UI02LY0002_BTNZOOM");
+		play.WaitFor(Tutorial.c_Bonsai);
 		Assert.DoesNotContain("error:", play.Screen);
 	}
 }

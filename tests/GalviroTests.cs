@@ -25,13 +25,7 @@ public class GalviroTests
 		return Restart(play);
 	}
 
-	static Play Restart(Play play)
-	{
-		Play again = new Play(play.SaveDir);
-		again.Do("tap 320 600");
-		again.WaitFor("UI02LY0002_BTNZOOM");
-		return again;
-	}
+	static Play Restart(Play play) { return Tutorial.OnTheBonsai(play.SaveDir); }
 
 	/// <summary>Waits, paced to the wall clock, until the condition holds.</summary>
 	static void WaitInRealTime(Play play, Func<bool> done, float seconds, string what)

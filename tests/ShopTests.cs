@@ -19,11 +19,7 @@ public class ShopTests
 	/// <summary>The tutorial played, a new start on its save, and the Shop opened.</summary>
 	static Play InShop()
 	{
-		Play first = new Play();
-		Tutorial.PlayThrough(first);
-		Play play = new Play(first.SaveDir);
-		play.Do("tap 320 600");
-		play.WaitFor("UI02LY0002_BTNZOOM");
+		Play play = Tutorial.OnTheBonsai();
 		OpenShop(play);
 		return play;
 	}
@@ -199,7 +195,7 @@ public class ShopTests
 		Assert.StartsWith("M016_01M040_00+28M016_01+1", said[1]);
 		Assert.False(Locked(play, c_GoodsRow, 0));
 		play.Tap("UI01LY0001_BTNFARM(Clone)/btn");
-		play.WaitFor("UI02LY0002_BTNZOOM");
+		play.WaitFor(Tutorial.c_Bonsai);
 		OpenShop(play);
 		Assert.Empty(CloseAnnouncements(play));
 	}
@@ -320,9 +316,7 @@ public class ShopTests
 		play.Do("quit");
 
 		// After a restart: the can's mark on the bonsai screen, and the shop says it is owned.
-		Play again = new Play(play.SaveDir);
-		again.Do("tap 320 600");
-		again.WaitFor("UI02LY0002_BTNZOOM");
+		Play again = Tutorial.OnTheBonsai(play.SaveDir);
 		Assert.Contains("UI05LY0001_SHOPITEM(Clone)/btn (x:445, y:204, w:70, h:70)", again.Screen);
 		Assert.Equal(points + 100, Points(again));
 		OpenShop(again);

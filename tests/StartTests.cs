@@ -48,9 +48,7 @@ public class StartTests
 		play.Do("back");
 		Assert.DoesNotContain("dialog", play.Screen);
 
-		Play again = new Play(play.SaveDir);
-		again.Do("tap 320 600");
-		again.WaitFor("UI02LY0002_BTNZOOM");
+		Play again = Tutorial.OnTheBonsai(play.SaveDir);
 		// The points the tutorial earned are kept.
 		Assert.Matches("KPPLATE\\(Clone\\)/num\\d .* tex=galviro_num[1-9]", again.Screen);
 		again.Do("back");

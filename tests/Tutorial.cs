@@ -4,6 +4,24 @@ using Xunit;
 public static class Tutorial
 {
 	public const string c_Ok = "UI10LY0000_WINDOW(Clone)/btn_ok";
+	public const string c_Bonsai = "UI02LY0002_BTNZOOM";
+
+	/// <summary>
+	/// A start on the save of a played tutorial (a new player's, when saveDir is null), taken from
+	/// the title to the bonsai screen.
+	/// </summary>
+	public static Play OnTheBonsai(string saveDir = null, string lang = "ja", string mic = null)
+	{
+		if (saveDir == null) {
+			Play first = new Play(lang: lang);
+			PlayThrough(first);
+			saveDir = first.SaveDir;
+		}
+		Play play = new Play(saveDir, lang, mic);
+		play.Do("tap 320 600");
+		play.WaitFor(c_Bonsai);
+		return play;
+	}
 
 	/// <summary>From the title: the intro, the twinkle, the first Galviro, the turn, the notes, the Book.</summary>
 	public static void PlayThrough(Play play)

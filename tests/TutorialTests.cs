@@ -11,9 +11,7 @@ public class TutorialTests
 		Assert.DoesNotContain(Tutorial.c_Ok, play.Screen);
 
 		// The saved step is the end: the next start shows no tutorial, and the buttons work.
-		Play again = new Play(play.SaveDir);
-		again.Do("tap 320 600");
-		again.WaitFor("UI02LY0002_BTNZOOM");
+		Play again = Tutorial.OnTheBonsai(play.SaveDir);
 		Assert.DoesNotContain(Tutorial.c_Ok, again.Screen);
 		Assert.Contains("UI01LY0000_BTNSHOP(Clone)/btn (x:334, y:17, w:125, h:80) tex=btn color=(0.5,0.5,0.5,0.5)", again.Screen);
 		again.Tap("UI01LY0000_BTNSHOP(Clone)/btn");
