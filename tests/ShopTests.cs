@@ -186,13 +186,15 @@ public class ShopTests
 		play.Tap(c_Window + "btn_ok");
 		Assert.Null(play.Rect(c_Window + "page"));
 
-		// A bonsai level met opens its items the same way; what was told is not told again.
+		// A bonsai level met opens its items the same way (and the tree bought opens the next
+		// one, book 1 being caught); what was told is not told again.
 		GrowTree(play);
 		OpenShop(play);
 		said = CloseAnnouncements(play);
-		Assert.Equal(2, said.Count);
-		Assert.StartsWith("M016_01M040_00+21M016_01+1", said[0]);
-		Assert.StartsWith("M016_01M040_00+28M016_01+1", said[1]);
+		Assert.Equal(3, said.Count);
+		Assert.StartsWith("M016_01M040_00+4M016_01+1", said[0]);
+		Assert.StartsWith("M016_01M040_00+21M016_01+1", said[1]);
+		Assert.StartsWith("M016_01M040_00+28M016_01+1", said[2]);
 		Assert.False(Locked(play, c_GoodsRow, 0));
 		play.Tap("UI01LY0001_BTNFARM(Clone)/btn");
 		play.WaitFor(Tutorial.c_Bonsai);

@@ -66,13 +66,14 @@ SPUIT_ROWS = [
 # GalviroMax, GalviroTotalMax, InsectPestMax, InsectPestTotalMax, LookAtYMin/Max, ZoomIn/Out,
 # galviro interval H:M:S (the n-th waits n times this), first pest H:M:S after the tree is
 # full, pest interval H:M:S, UpDownMove/Rotate/Pinch/ZoomBar rates. Level 1 waits only 2 s for
-# each, so that tests of spawns and pests on the first tree stay short.
+# each, so that tests of spawns and pests on the first tree stay short. Level 4 waits 40 s, so
+# the countdown still has time left after its ad skip takes off 10 s.
 BONSAI = '<hBxhhhhffff9B3xffff'
 BONSAI_ROWS = [
     (1, 1, 3, 3, 1, 1, 60.0, 160.0, 200.0, 362.0, 0, 0, 2, 0, 0, 2, 0, 0, 2, 0.5, 0.3, 0.5, 1.0),
     (2, 2, 3, 3, 1, 1, 60.0, 160.0, 200.0, 362.0, 0, 0, 15, 0, 0, 30, 0, 0, 20, 0.5, 0.3, 0.5, 1.0),
     (3, 3, 4, 4, 2, 2, 60.0, 160.0, 200.0, 362.0, 0, 0, 15, 0, 0, 30, 0, 0, 20, 0.5, 0.3, 0.5, 1.0),
-    (4, 4, 4, 4, 2, 2, 60.0, 160.0, 200.0, 362.0, 0, 0, 12, 0, 0, 30, 0, 0, 20, 0.5, 0.3, 0.5, 1.0),
+    (4, 4, 4, 4, 2, 2, 60.0, 160.0, 200.0, 362.0, 0, 0, 40, 0, 0, 30, 0, 0, 20, 0.5, 0.3, 0.5, 1.0),
     (5, 5, 5, 5, 2, 2, 60.0, 160.0, 200.0, 362.0, 0, 0, 12, 0, 0, 30, 0, 0, 20, 0.5, 0.3, 0.5, 1.0),
     (6, 6, 5, 5, 2, 2, 60.0, 160.0, 200.0, 362.0, 0, 0, 12, 0, 0, 30, 0, 0, 20, 0.5, 0.3, 0.5, 1.0),
     (7, 7, 6, 6, 3, 3, 60.0, 160.0, 200.0, 362.0, 0, 0, 10, 0, 0, 30, 0, 0, 20, 0.5, 0.3, 0.5, 1.0),
@@ -131,13 +132,15 @@ def kodama_row(i, name, level, move, book, wp_no, wp_lv):
 # 3, 4, 1, 5, 6, 2, 7, 8, each raising the bonsai level by one.
 # TREE_LV2, BIRDLIME and GROWTH cost no more than the points the tutorial leaves (7) and the
 # bird-lime lasts seconds, so the shop can be played through without waiting for catches.
+# TREE_LV3 and TREE_LV4 cost a point each and are opened by book 1 too, so bonsai level 4
+# (where the countdown's ad skip shows) is three purchases after the tutorial.
 ITEM = '<hBBiiBB2xiiiBBBBB40s120s40s3xi'
 ITEMS = [
     (1, 10, 0, 0, 0, 0, 0, 0, 0, 1, 'BONSAI'),       # owned from the start, shown sold
-    (1, 90, 0, 0, 0, 0, 5, 11, 0, 4, 'TREE_LV4'),    # 3rd upgrade: level 3 -> 4
+    (1, 1, 0, 0, 0, 0, 5, 1, 0, 4, 'TREE_LV4'),      # 3rd upgrade: level 3 -> 4
     (1, 180, 0, 0, 0, 0, 7, 22, 0, 7, 'TREE_LV7'),   # 6th: 6 -> 7
     (1, 4, 0, 0, 0, 0, 1, 1, 0, 2, 'TREE_LV2'),      # 1st: 1 -> 2 (the tutorial's catch opens it)
-    (1, 60, 0, 0, 0, 0, 4, 8, 0, 3, 'TREE_LV3'),     # 2nd: 2 -> 3
+    (1, 1, 0, 0, 0, 0, 4, 1, 0, 3, 'TREE_LV3'),      # 2nd: 2 -> 3
     (1, 120, 0, 0, 0, 0, 2, 14, 0, 5, 'TREE_LV5'),   # 4th: 4 -> 5
     (1, 150, 0, 0, 0, 0, 6, 18, 0, 6, 'TREE_LV6'),   # 5th: 5 -> 6
     (1, 210, 0, 0, 0, 0, 3, 26, 0, 8, 'TREE_LV8'),   # 7th: 7 -> 8
