@@ -4,9 +4,10 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The Galviro on the bonsai: the wait, the twinkles, the catch and its notes, pests, and the
-/// tree as saved. Spawns follow the wall clock (bonsai level 1: a Galviro 2 s after the last, the
-/// n-th after n times that, at most three; a pest 2 s after the tree is full).
+/// The Galviro on the bonsai: the wait and its ad skip, the twinkles, the catch and its notes,
+/// pests, and the tree as saved. Spawns follow the wall clock (bonsai level 1: a Galviro 2 s after
+/// the last, the n-th after n times that, at most three; a pest 2 s after the tree is full; level
+/// 4: 40 s).
 /// </summary>
 public class GalviroTests
 {
@@ -237,6 +238,56 @@ public class GalviroTests
 		Play third = Restart(again);
 		third.Do("wait 1");
 		Assert.Equal(before + all, Points(third));
+	}
+
+	/// <summary>Buys the next tree in the Shop three times (a point each after the first): bonsai level 4.</summary>
+	static void GrowToLevelFour(Play play)
+	{
+		for (int n = 0; n < 3; n++) {
+			play.Tap("UI01LY0000_BTNSHOP(Clone)/btn");
+			play.WaitFor("UI04LY0002_SHOPBG");
+			play.Do("wait 0.5");
+			while (play.Rect("UI00LY0004_WINDOW(Clone)/btn_ok") != null) play.Tap("UI00LY0004_WINDOW(Clone)/btn_ok");
+			play.Do("tap 320 795");
+			play.Tap("UI00LY0004_WINDOW(Clone)/btn_yes");
+			for (int i = 0; i < 20 && play.Shows("UI12LY0000_BONLVUP"); i++) play.Do("wait 0.5");
+		}
+		Assert.Contains("UI04LY0000_LVPLATE(Clone)/num1 (x:227, y:167, w:26, h:40) tex=galviro_num4 ", play.Screen);
+	}
+
+	[Fact]
+	public void FromLevelFourTheSkipButtonTakesTenSecondsOffTheWaitOnceAndShowsTheInterstitial()
+	{
+		Play play = OnTheBonsai();
+		GrowToLevelFour(play);
+		// An empty level-4 tree waits 40 s; with nend's interstitial loaded, the plate offers the skip.
+		play.WaitFor(c_Plate + "btn");
+		Assert.Null(play.Rect(c_Plate + "last"));
+		int left = Number(play, c_Plate + "num", 4);
+		Assert.InRange(left, 35, 40);
+
+		string seen = play.Tap(c_Plate + "btn");
+		Assert.Contains("sound: KO_GOODS_ON", seen);
+		Assert.Contains("ad: nend interstitial shown", seen);
+		Assert.InRange(Number(play, c_Plate + "num", 4), left - 11, left - 10);
+		Assert.Null(play.Rect(c_Plate + "btn"));
+		Assert.NotNull(play.Rect(c_Plate + "last"));
+
+		// Once only: a tap where it was does nothing, and it stays away on the next entry to the
+		// screen, though the interstitial is loaded again.
+		left = Number(play, c_Plate + "num", 4);
+		seen = play.Do("tap 525 829");
+		Assert.DoesNotContain("KO_GOODS_ON", seen);
+		Assert.DoesNotContain("interstitial shown", seen);
+		Assert.InRange(Number(play, c_Plate + "num", 4), left - 1, left);
+		play.Tap("UI01LY0003_BTNTUTORIAL(Clone)/btn");
+		play.WaitFor("\"M002_00\"");
+		Assert.Contains("ad: nend interstitial loaded", play.Do("back"));
+		play.WaitFor(Tutorial.c_Bonsai);
+		play.Do("wait 0.5");
+		Assert.Null(play.Rect(c_Plate + "btn"));
+		Assert.NotNull(play.Rect(c_Plate + "last"));
+		Assert.DoesNotContain("error:", play.Screen);
 	}
 
 	static string PathOf(GameObject go)
