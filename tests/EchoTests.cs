@@ -1,9 +1,11 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>The Book (Echo scene): the list of the book, the shown Galviro's panel, talking to it.</summary>
+/// <summary>The Book (Echo scene): the list of the book, the shown Galviro's panel, talking to it, picking another.</summary>
 public class EchoTests
 {
 	const string c_Info = "UI06LY0003_ZUKANINFO(Clone)/info";
@@ -39,6 +41,84 @@ public class EchoTests
 			w.Write(Encoding.ASCII.GetBytes("data")); w.Write(data.Length); w.Write(data);
 		}
 		return path;
+	}
+
+	/// <summary>
+	/// On the bonsai screen, catches a Galviro other than the tutorial's np01 and returns its name:
+	/// the first twinkle on the empty tree (2 s after the last, by the wall clock) is caught, its
+	/// card and notes put away, until it is not np01.
+	/// </summary>
+	static string CatchAnotherGalviro(Play play)
+	{
+		for (int round = 0; round < 8; round++) {
+			play.Host.RealTime = true;
+			try {
+				for (float t = 0f; play.Collider("ColliTwincle") == null; t += 0.25f) {
+					Assert.True(t < 4f, "no twinkle:\n" + play.Screen);
+					play.Do("wait 0.25");
+				}
+			} finally {
+				play.Host.RealTime = false;
+			}
+			string who = Regex.Match(play.Screen, "^collider ColliTwincle (np\\d\\d_[a-z0-9]+) at \\(-?\\d+,-?\\d+\\)$", RegexOptions.Multiline).Groups[1].Value;
+			play.TapCollider("ColliTwincle");
+			for (int i = 0; i < 12 && !play.Shows("UI00LY0006_BLACK"); i++) play.TapCollider("ColliGalviro");
+			Assert.Contains("sound: KO_GALVIRO_GET", play.Screen);
+			if (play.Shows("UI11LY0000_")) {
+				play.Do("wait 1");
+				play.Do("tap 320 300");
+			}
+			play.WaitFor("collider ColliNote");
+			for (int i = 0; i < 10 && play.Collider("ColliNote") != null; i++) play.TapCollider("ColliNote");
+			play.Do("wait 1");
+			if (who != "np01_galviro") return who;
+		}
+		Assert.Fail("only np01 came:\n" + play.Screen);
+		return null;
+	}
+
+	/// <summary>The Galviro standing in the middle of the room.</summary>
+	static string[] InTheMiddle(Play play)
+	{
+		return Regex.Matches(play.Screen, "^collider ColliGalviro \\S+/(np\\d\\d_[a-z0-9]+)_body at \\(320,478\\)", RegexOptions.Multiline)
+			.Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
+	}
+
+	/// <summary>Taps a Galviro's entry in the list and waits out the old one's escape.</summary>
+	static void Pick(Play play, string who)
+	{
+		Match entry = Regex.Match(play.Screen, "^collider ColliGalviro \\S+/" + who + "_body at \\((\\d+),240\\)$", RegexOptions.Multiline);
+		Assert.True(entry.Success, who + " is not in the list:\n" + play.Screen);
+		play.Do("tap " + entry.Groups[1].Value + " 240");
+		Assert.Contains("sound: KO_GALVIRO_SELECT", play.Screen);
+		play.Do("wait 2");
+	}
+
+	[Fact]
+	public void APickedGalviroTakesTheShownOnesPlaceAndPickingBackAndForthPilesNoneUp()
+	{
+		Play play = Tutorial.OnTheBonsai();
+		string other = CatchAnotherGalviro(play);
+		int book = int.Parse(other.Substring(2, 2));
+		play.Tap("UI01LY0002_BTNBOOK(Clone)/btn");
+		play.WaitFor(c_Description);
+		Assert.Equal(new[] { "np01_galviro" }, InTheMiddle(play));
+
+		// The one picked stands alone in the middle, its book number and description in the panel.
+		Pick(play, other);
+		Assert.Equal(new[] { other }, InTheMiddle(play));
+		Assert.Contains("ZUKANINFO(Clone)/num2 (x:93, y:1024, w:18, h:30) tex=ui07tx0003_zukanNum" + book + " ", play.Screen);
+		Assert.Contains("text \"M011_00+" + (book - 1) * 2 + "\"", play.Screen);
+
+		// Back and forth: always the one picked, never two.
+		for (int i = 0; i < 2; i++) {
+			Pick(play, "np01_galviro");
+			Assert.Equal(new[] { "np01_galviro" }, InTheMiddle(play));
+			Assert.Contains(c_Description, play.Screen);
+			Pick(play, other);
+			Assert.Equal(new[] { other }, InTheMiddle(play));
+		}
+		Assert.DoesNotContain("error:", play.Screen);
 	}
 
 	[Fact]
