@@ -62,10 +62,13 @@ public class Play
 
 	public bool Shows(string text) { return Screen.Contains(text); }
 
-	/// <summary>The screen point of the first collider with the tag that is on screen and not hidden, or null.</summary>
+	/// <summary>
+	/// The screen point of the first collider with the tag that is on screen and not hidden by
+	/// another tag's (one of its own tag in front, as overlapping notes are, is tapped all the same), or null.
+	/// </summary>
 	public float[] Collider(string tag)
 	{
-		foreach (Match m in Regex.Matches(Screen, "^collider " + tag + " \\S+ at \\((-?\\d+),(-?\\d+)\\)$", RegexOptions.Multiline)) {
+		foreach (Match m in Regex.Matches(Screen, "^collider " + tag + " \\S+ at \\((-?\\d+),(-?\\d+)\\)( \\(behind " + tag + "\\))?$", RegexOptions.Multiline)) {
 			float[] p = { float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture) };
 			return p;
 		}
