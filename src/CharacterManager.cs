@@ -272,6 +272,7 @@ public class CharacterManager : SingletonMonoBehaviour<CharacterManager> {
 		BOY,
 		NP01_KODAMAMERI,
 		NP06_KODAMAILNOS,
+		Galviro,
     }
 
 	public enum eAnimID {

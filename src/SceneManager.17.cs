@@ -179,7 +179,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager>
 		{
 			// Creatures with the Galviro id skip the state switch and always come back as Live and
 			// idle.
-			if (Instance.m_SaveData.grow_galviro_id[save_index] != (int)CharacterManager.eCharaID.NP01_GALVIRO)
+			if (Instance.m_SaveData.grow_galviro_id[save_index] != (int)CharacterManager.eCharaID.Galviro)
 			{
 				// Creatures saved mid-sparkle are rebuilt by a separate path that also makes the
 				// sparkle effect.

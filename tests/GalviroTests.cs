@@ -176,20 +176,15 @@ public class GalviroTests
 		play.Do("quit");
 		Assert.Contains("written: Save/save.bin", play.Screen);
 
-		// Back where it was, still a Galviro: a tap hurts it. The tutorial's Galviro (np01) comes back
-		// as the tutorial makes it, with no hp restored (SceneManager.17.cs:250-259): one tap catches it.
+		// Back where it was, still a Galviro with its hp saved, np01 too: a tap hurts it, no catch.
 		Play again = Restart(play);
 		Assert.Contains(galviro, again.Screen);
 		Assert.NotNull(again.Rect(c_Plate + "pop"));
 		Assert.InRange(Number(again, c_Plate + "num", 0), 1, 3);
 		Match at = Regex.Match(galviro, "at \\((-?\\d+),(-?\\d+)\\)$");
 		again.Do("tap " + at.Groups[1].Value + " " + at.Groups[2].Value);
-		if (galviro.Contains("/np01_galviro_body ")) {
-			Assert.Contains(c_Black, again.Screen);
-		} else {
-			Assert.Contains("sound: KO_TOUCH_MAIN", again.Screen);
-			Assert.DoesNotContain(c_Black, again.Screen);
-		}
+		Assert.Contains("sound: KO_TOUCH_MAIN", again.Screen);
+		Assert.DoesNotContain(c_Black, again.Screen);
 	}
 
 	[Fact]
