@@ -9,8 +9,8 @@ internal class StateManager
     /// </summary>
     public enum eItemState
     {
-        New = 1 << 2,           // 解放されたNEW
-        NewRelease = 1 << 3,    // 解放演出済み
+        New = 1 << 0,           // NEW表示の対象
+        NewRelease = 1 << 1,    // NEW表示済み
     }
 
     private int m_MainState;

@@ -227,6 +227,31 @@ public class ShopTests
 		Assert.DoesNotContain(c_Mark, play.Screen);
 	}
 
+	/// <summary>Whether a tile shows its NEW badge (at its top right).</summary>
+	static bool New(Play play, int row, int slot)
+	{
+		return play.Shows(string.Format("UI06LY0005_NEW(Clone)/new (x:{0}, y:{1},", 179 + 160 * slot, row + 105));
+	}
+
+	[Fact]
+	public void AnItemsNewBadgeGoesOnceItsWindowIsAnsweredAndStaysGoneAfterARestart()
+	{
+		Play play = InShop();
+		CloseAnnouncements(play);
+		ScrollGoodsToTheEnd(play);
+		Assert.True(New(play, c_GoodsRow, 2));
+		TapTile(play, c_GoodsRow, 2);
+		play.Tap(c_Window + "btn_no");
+		Assert.False(New(play, c_GoodsRow, 2));
+		play.Do("quit");
+
+		Play again = Tutorial.OnTheBonsai(play.SaveDir);
+		OpenShop(again);
+		ScrollGoodsToTheEnd(again);
+		Assert.Contains("UI06LY0005_NEW", again.Screen);
+		Assert.False(New(again, c_GoodsRow, 2));
+	}
+
 	[Fact]
 	public void TheGrowthAgentRaisesTheCaughtGalviroALevel()
 	{
