@@ -301,11 +301,11 @@ public class ShopTests
 		// The watering can is not owned after its unpaid purchase: it is offered again.
 		play.Do("swipe 600 795 100 795");
 		play.Do("wait 1");
-		play.Do("tap 600 795");
+		TapTile(play, c_TreeRow, 2);
 		Assert.Equal("M005_13M040_00+12M050_00", Notice(play));
 		play.Tap(c_Window + "btn_yes");
 		play.Do("dialog 1");
-		play.Do("tap 600 795");
+		TapTile(play, c_TreeRow, 2);
 		Assert.Equal("M005_13M040_00+12M050_00", Notice(play));
 		play.Tap(c_Window + "btn_no");
 
@@ -332,10 +332,10 @@ public class ShopTests
 
 			play.Do("swipe 600 795 100 795");
 			play.Do("wait 1");
-			play.Do("tap 600 795");
+			TapTile(play, c_TreeRow, 2);
 			play.Tap(c_Window + "btn_yes");
 			Assert.Contains("billing: purchaseProduct galviro_mizusashi: purchased (test)", play.Screen);
-			play.Do("tap 600 795");
+			TapTile(play, c_TreeRow, 2);
 			Assert.Equal("M040_00+12M005_03", Notice(play));
 		} finally {
 			GoogleIAB.TestPurchasesSucceed = false;
@@ -349,7 +349,7 @@ public class ShopTests
 		OpenShop(again);
 		again.Do("swipe 600 795 100 795");
 		again.Do("wait 1");
-		again.Do("tap 600 795");
+		TapTile(again, c_TreeRow, 2);
 		Assert.Equal("M040_00+12M005_03", Notice(again));
 	}
 }

@@ -6,7 +6,7 @@ Writes, under the repo root (or under the folder given as the first argument):
       BinaryManager<T> (spuitinfo, bonsaiinfo, kodamainfo, iteminfo, generationrate,
       lightinfo, uv_anim, play), the two ASB scripts (uv_anim_script, play_script) and the
       spawn points GPD01..GPD09.
-  Resources/texture/*.png  blank 4x4 white PNGs for the digits and the wallpapers.
+  Resources/texture/*.png  blank 4x4 white PNGs for every texture the code loads by name.
 
 All values are plain placeholders chosen so the game runs and can be played through;
 they are NOT the game's real data. Formats (little-endian, endian byte = 1):
@@ -134,6 +134,9 @@ def kodama_row(i, name, level, move, book, wp_no, wp_lv):
 # bird-lime lasts seconds, so the shop can be played through without waiting for catches.
 # TREE_LV3 and TREE_LV4 cost a point each and are opened by book 1 too, so bonsai level 4
 # (where the countdown's ad skip shows) is three purchases after the tutorial.
+# The Shop's tree list pages to start index 2 at most (SceneManager.20.cs:763), so it never holds
+# more than five entries: the bonsai, the next tree, DECO09, DECO10 and the watering can. The
+# other decorations could not be reached there, so they are not for sale (Buy 0).
 ITEM = '<hBBiiBB2xiiiBBBBB40s120s40s3xi'
 ITEMS = [
     (1, 10, 0, 0, 0, 0, 0, 0, 0, 1, 'BONSAI'),       # owned from the start, shown sold
@@ -147,16 +150,16 @@ ITEMS = [
     (1, 240, 0, 0, 0, 0, 8, 30, 0, 9, 'TREE_LV9'),   # 8th: 8 -> 9
     (1, 40, 0, 0, 0, 0, 0, 2, 0, 10, 'DECO09'),
     (1, 60, 0, 0, 0, 0, 0, 33, 0, 11, 'DECO10'),
-    (1, 80, 0, 0, 0, 0, 0, 34, 0, 12, 'DECO11'),
+    (1, 0, 0, 0, 0, 0, 0, 34, 0, 12, 'DECO11'),
     (1, 120, 1, 20, 0, 0, 0, 0, 0, 13, 'WATERCAN'),  # paid; ParamA: spawn wait -20 %
-    (1, 100, 0, 0, 0, 0, 0, 35, 0, 14, 'DECO13'),
-    (1, 20, 0, 0, 0, 0, 0, 35, 0, 15, 'DECO14'),
-    (1, 25, 0, 0, 0, 0, 0, 36, 0, 16, 'DECO15'),
-    (1, 30, 0, 0, 0, 0, 0, 36, 16, 17, 'DECO16'),
-    (1, 35, 0, 0, 0, 0, 0, 37, 0, 18, 'DECO17'),
-    (1, 40, 0, 0, 0, 0, 0, 37, 0, 19, 'DECO18'),
-    (1, 45, 0, 0, 0, 0, 0, 38, 0, 20, 'DECO19'),
-    (1, 50, 0, 0, 0, 0, 0, 39, 0, 21, 'DECO20'),
+    (1, 0, 0, 0, 0, 0, 0, 35, 0, 14, 'DECO13'),
+    (1, 0, 0, 0, 0, 0, 0, 35, 0, 15, 'DECO14'),
+    (1, 0, 0, 0, 0, 0, 0, 36, 0, 16, 'DECO15'),
+    (1, 0, 0, 0, 0, 0, 0, 36, 16, 17, 'DECO16'),
+    (1, 0, 0, 0, 0, 0, 0, 37, 0, 18, 'DECO17'),
+    (1, 0, 0, 0, 0, 0, 0, 37, 0, 19, 'DECO18'),
+    (1, 0, 0, 0, 0, 0, 0, 38, 0, 20, 'DECO19'),
+    (1, 0, 0, 0, 0, 0, 0, 39, 0, 21, 'DECO20'),
     (2, 10, 0, 1, 0, 10, 0, 32, 0, 101, 'REPEL1'),   # A: index 1, no pests for B h C min
     (2, 20, 0, 2, 0, 30, 0, 34, 0, 102, 'REPEL2'),   # A: index 2
     (2, 100, 1, 100, 0, 0, 0, 0, 0, 103, 'POINTS_S'),  # paid; ParamA: points given
@@ -212,6 +215,17 @@ def gpd(level):
         struct.pack('<ifff', *p) for p in POINTS)
 
 
+# The English screens' own textures (UIManager.cs), loaded as en_ + name.
+EN_TEXTURES = [
+    'ui00tx0001_btnYes', 'ui00tx0001_btnNo', 'ui09tx0000_last', 'ui09tx0000_new',
+    'ui09tx0000_pop', 'ui04tx0001_shop_bonsai', 'ui04tx0001_shop_shomohin',
+    'ui04tx0001_shop_itemSold', 'galviro_LvPlate', 'ui06tx0002_zukan_per', 'galviro_title_tree',
+    'ui01tx0000_btnBook', 'ui01tx0000_btnFarm', 'ui01tx0000_btnShop', 'ui01tx0000_btnTutorial',
+    'ui07tx0003_zukanInfo', 'ui10tx0006_BonLvText', 'ui10tx0005_BonLevelup',
+    'ui10tx0004_newspc', 'ui10tx0004_levelup',
+]
+
+
 def pack(entries):
     out = bytearray(struct.pack('<16siBBh', s('FILE_PACK', 16), 24 + 72 * len(entries),
                                 ALIGN, 1, len(entries)))
@@ -264,9 +278,16 @@ def main():
     print('wrote %s (%d entries)' % (path, len(entries)))
     tex = os.path.join(root, 'Resources', 'texture')
     os.makedirs(tex, exist_ok=True)
+    # Every name src/ loads with Resources.Load("texture/..."): the digits, the wallpapers, the
+    # coin and the level-up, each English screen's en_ copy, and the Galviro's name card and the
+    # shop item's tile for each book number and item UI id of this pack.
+    cards = ['ui07tx0003_zukan%03d' % n for n in sorted({g[3] for g in GALVIRO})]
+    tiles = ['ui04tx0001_shop_item%03d' % (i + 1) for i in range(len(ITEMS))]
     names = (['galviro_num%d' % d for d in range(10)] + ['galviro_numPlus']
              + ['ui07tx0003_zukanNum%d' % d for d in range(10)]
-             + ['galviroWP%02d' % n for n in range(1, 9)])
+             + ['galviroWP%02d' % n for n in range(1, 9)]
+             + ['galviro_coin', 'ui10tx0004_levelup'] + cards + tiles
+             + ['en_' + n for n in EN_TEXTURES + cards + tiles])
     for name in names:
         with open(os.path.join(tex, name + '.png'), 'wb') as f:
             f.write(png())
