@@ -23,6 +23,8 @@ public class GameHost
 	/// <summary>Each file of the save folder as last seen (its time and content), to tell what was written.</summary>
 	readonly Dictionary<string, string> m_Files = new Dictionary<string, string>();
 	long m_NextFrameTicks;
+	/// <summary>While the app is in the background (after pause, until resume), no frame runs.</summary>
+	bool m_Paused;
 
 	/// <param name="data">the folder holding Bin/file.pkd; Resources/ is its sibling</param>
 	/// <param name="save">the game's persistentDataPath</param>
@@ -49,7 +51,7 @@ public class GameHost
 	/// <summary>Runs n frames, each with the touches given for it (none after the first).</summary>
 	public void Frames(int n, params Touch[] touches)
 	{
-		for (int i = 0; i < n && !Engine.HasQuit; i++) {
+		for (int i = 0; i < n && !Engine.HasQuit && !m_Paused; i++) {
 			if (i == 0 && touches.Length > 0) Input.SetTouches(touches);
 			if (RealTime) Pace();
 			Engine.Frame();
@@ -75,6 +77,8 @@ public class GameHost
 			case "swipe": Swipe(F(a[1]), F(a[2]), F(a[3]), F(a[4]), a.Length > 5 ? F(a[5]) : 0.2f); break;
 			case "pinch": Pinch(F(a[1]), F(a[2]), F(a[3]), F(a[4])); break;
 			case "back": Input.SetKeyUp(KeyCode.Escape); Frames(1); break;
+			case "pause": Engine.Pause(true); m_Paused = true; return Screen();
+			case "resume": m_Paused = false; Engine.Pause(false); break;
 			case "dialog":
 				if (!MesWindow.Press(int.Parse(a[1]))) return "no dialog button " + a[1] + "\n" + Screen();
 				break;

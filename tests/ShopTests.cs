@@ -17,7 +17,7 @@ public class ShopTests
 	const int c_TreeRow = 725, c_GoodsRow = 384;
 
 	/// <summary>The tutorial played, a new start on its save, and the Shop opened.</summary>
-	static Play InShop()
+	internal static Play InShop()
 	{
 		Play play = Tutorial.OnTheBonsai();
 		OpenShop(play);
@@ -32,7 +32,7 @@ public class ShopTests
 	}
 
 	/// <summary>Answers the announcements of newly unlocked items, one after another; returns their texts.</summary>
-	static List<string> CloseAnnouncements(Play play)
+	internal static List<string> CloseAnnouncements(Play play)
 	{
 		List<string> said = new List<string>();
 		while (play.Rect(c_Window + "btn_ok") != null) {
@@ -65,8 +65,8 @@ public class ShopTests
 		return sb.Length > 0 ? int.Parse(sb.ToString()) : -1;
 	}
 
-	static int Points(Play play) { return Number(play, "UI03LY0000_KPPLATE(Clone)", "galviro_num"); }
-	static int Level(Play play) { return Number(play, "UI04LY0000_LVPLATE(Clone)", "galviro_num"); }
+	internal static int Points(Play play) { return Number(play, "UI03LY0000_KPPLATE(Clone)", "galviro_num"); }
+	internal static int Level(Play play) { return Number(play, "UI04LY0000_LVPLATE(Clone)", "galviro_num"); }
 
 	/// <summary>The price shown under a tile.</summary>
 	static int Price(Play play, int row, int slot)
@@ -81,7 +81,7 @@ public class ShopTests
 	}
 
 	/// <summary>Buys the next tree (the tree list's second tile) and waits out the level-up show.</summary>
-	static void GrowTree(Play play)
+	internal static void GrowTree(Play play)
 	{
 		TapTile(play, c_TreeRow, 1);
 		play.Tap(c_Window + "btn_yes");

@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-/// <summary>The start: the title, the bonsai screen, the save and the quit dialog.</summary>
+/// <summary>The start: the title, the bonsai screen, the save, the quit dialog and the home button.</summary>
 public class StartTests
 {
 	[Fact]
@@ -60,5 +60,25 @@ public class StartTests
 		again.Do("dialog 2");
 		Assert.True(again.Host.HasQuit);
 		Assert.Contains("written: Save/save.bin", again.Screen);
+	}
+
+	[Fact]
+	public void PauseSavesAndTheNextStartFindsThePointsAndTheTreeAsTheyWere()
+	{
+		// Buying the next tree writes no save of its own.
+		Play play = ShopTests.InShop();
+		ShopTests.CloseAnnouncements(play);
+		ShopTests.GrowTree(play);
+		Assert.DoesNotContain("written: Save/save.bin", play.Screen);
+		int points = ShopTests.Points(play);
+		Assert.Equal(2, ShopTests.Level(play));
+		play.Do("pause");
+		Assert.Contains("log: pause", play.Screen);
+		Assert.Contains("written: Save/save.bin", play.Screen);
+
+		// The app ended in the background, never quit: the next start finds what pause saved.
+		Play again = Tutorial.OnTheBonsai(play.SaveDir);
+		Assert.Equal(2, ShopTests.Level(again));
+		Assert.Equal(points, ShopTests.Points(again));
 	}
 }

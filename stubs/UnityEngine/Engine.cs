@@ -218,6 +218,17 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>
+		/// The app sent to the background (paused) or brought back: what Unity sends, in its order,
+		/// to handlers with and without the bool.
+		/// </summary>
+		public static void Pause(bool paused)
+		{
+			if (paused) Broadcast("OnApplicationFocus", false);
+			Broadcast("OnApplicationPause", paused);
+			if (!paused) Broadcast("OnApplicationFocus", true);
+		}
+
 		/// <summary>Application.Quit: OnApplicationQuit to every behaviour, then the loop stops.</summary>
 		internal static void Quit()
 		{
