@@ -260,7 +260,7 @@ public class BackGroundManager : SingletonMonoBehaviour<BackGroundManager>
 
 				// Figure info is rebuilt every frame, so GetBillBoardInfo shows what the last
 				// frame found.
-				if(m_CharaInfo != null && m_CharaInfo.Count > 0)
+				if(i == 0 && m_CharaInfo != null && m_CharaInfo.Count > 0)
 				{
 					for(int j = 0; j < SingletonMonoBehaviour<BackGroundManager>.Instance.m_CharaInfo.Count; )
 					{
@@ -627,7 +627,7 @@ public class BackGroundManager : SingletonMonoBehaviour<BackGroundManager>
 		{
 			// アニメーションの設定
 			obj.m_Animation = obj.m_Obj.GetComponentInChildren<Animation>();
-			GameObject anim_game_obj = obj.m_Animation.gameObject;
+			GameObject anim_game_obj = obj.m_Animation != null ? obj.m_Animation.gameObject : null;
 			if(obj.m_Animation != null)
 			{
 				// The old Animation is removed at once, not at end of frame, so a fresh component
@@ -718,7 +718,7 @@ public class BackGroundManager : SingletonMonoBehaviour<BackGroundManager>
 		{
 			// アニメーションの設定
 			obj.m_Animation = obj.m_Obj.GetComponentInChildren<Animation>();
-			GameObject anim_game_obj = obj.m_Animation.gameObject;
+			GameObject anim_game_obj = obj.m_Animation != null ? obj.m_Animation.gameObject : null;
 			if(obj.m_Animation != null)
 			{
 				GameObject.DestroyImmediate(obj.m_Animation);
@@ -797,7 +797,7 @@ public class BackGroundManager : SingletonMonoBehaviour<BackGroundManager>
 		{
 			// アニメーションの設定
 			obj.m_Animation = obj.m_Obj.GetComponentInChildren<Animation>();
-			GameObject anim_game_obj = obj.m_Animation.gameObject;
+			GameObject anim_game_obj = obj.m_Animation != null ? obj.m_Animation.gameObject : null;
 			// Skipped while a swing (2 s) or an earlier leaf sway (1.5 s) is still timing out.
 			if(obj.m_Animation != null && SingletonMonoBehaviour<BackGroundManager>.Instance.m_AnimationPlaySec == 0)
 			{
@@ -834,7 +834,7 @@ public class BackGroundManager : SingletonMonoBehaviour<BackGroundManager>
 		{
 			// アニメーションの設定
 			obj.m_Animation = obj.m_Obj.GetComponentInChildren<Animation>();
-			GameObject anim_game_obj = obj.m_Animation.gameObject;
+			GameObject anim_game_obj = obj.m_Animation != null ? obj.m_Animation.gameObject : null;
 			if(obj.m_Animation != null)
 			{
 				GameObject.DestroyImmediate(obj.m_Animation);
