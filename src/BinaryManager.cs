@@ -148,6 +148,7 @@ class BinaryManager<TBody>
 		catch (Exception e)
 		{
 			DebugManager.DBE(e, c_ClassName);
+			return false;
 		}
 	
 		// IDチェック
@@ -216,7 +217,7 @@ class BinaryManager<TBody>
 			}
 			
 			// Body情報読み込み
-			int body_info_ofs = Marshal.SizeOf(typeof(BinaryData_HEADER));
+			int body_info_ofs = Marshal.SizeOf(typeof(BinaryData_HEADER)) + body_index * Marshal.SizeOf(typeof(BinaryData_BODYINFO));
 			
 			// body_index must be below the header's body count. Otherwise the exception is logged
 			// below and m_DataNum stays 0.
