@@ -758,7 +758,9 @@ public class CharacterManager : SingletonMonoBehaviour<CharacterManager> {
                     if (m_CharaObj[i].m_UVAnim != null) {
                         for (int uvanim_cnt = 0; uvanim_cnt < m_CharaObj[i].m_UVAnim.Length; uvanim_cnt++) {
 
-                            m_CharaObj[i].m_UVAnim[uvanim_cnt].Play();
+                            if (m_CharaObj[i].m_UVAnim[uvanim_cnt] != null) {
+                                m_CharaObj[i].m_UVAnim[uvanim_cnt].Play();
+                            }
 
                             GalviroInfo.BODY galviro_info = GetGalviroInfo(m_CharaObj[i].m_Id);
 
@@ -1941,13 +1943,15 @@ public class CharacterManager : SingletonMonoBehaviour<CharacterManager> {
 			chara.m_AnimId = anim_id;
             if (chara.m_UVAnim != null) {
                 for (int i = 0; i < chara.m_UVAnim.Length; i++) {
-                    chara.m_UVAnim[i].ForcedTermination();
+                    if (chara.m_UVAnim[i] != null) {
+                        chara.m_UVAnim[i].ForcedTermination();
+                    }
                 }
                 chara.m_UVAnim = null;
             }
             chara.m_UVAnim = new UVAnimManager[uvanim_id.Length];
             for (int i = 0; i < uvanim_id.Length; i++) {
-                if (uvanim_id[i] > SingletonMonoBehaviour<CharacterManager>.Instance.m_UVAnimMax) {
+                if (uvanim_id[i] <= 0 || uvanim_id[i] > SingletonMonoBehaviour<CharacterManager>.Instance.m_UVAnimMax) {
                     continue;
                 }
 
