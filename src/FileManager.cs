@@ -583,6 +583,7 @@ public class FileManager : SingletonMonoBehaviour<FileManager> {
 		SingletonMonoBehaviour<FileManager>.Instance.m_FsData[ fs_index ].m_ProcessSize = SingletonMonoBehaviour<FileManager>.Instance.m_FsData[ fs_index ].m_FileLength;
 		SingletonMonoBehaviour<FileManager>.Instance.m_FsData[ fs_index ].m_Status = eStatus.WriteEnd;
 		SingletonMonoBehaviour<FileManager>.Instance.m_FsData[ fs_index ].m_Fs.Dispose();
+		SingletonMonoBehaviour<FileManager>.Instance.m_FsData.RemoveAt( fs_index );
 
 		return	true;
 	}
@@ -828,11 +829,17 @@ public class FileManager : SingletonMonoBehaviour<FileManager> {
 			SingletonMonoBehaviour<FileManager>.Instance.m_FsData[ addIdx ].m_ProcessSize = 0;
 		}
 		else {
-			SingletonMonoBehaviour<FileManager>.Instance.m_FsData[ addIdx ].m_Fs = new FileStream(
-				 SingletonMonoBehaviour<FileManager>.Instance.m_ApplicationPath[ (int)SingletonMonoBehaviour<FileManager>.Instance.m_FsData[ addIdx ].m_ApplicationPathId ] + SingletonMonoBehaviour<FileManager>.Instance.m_FsData[ addIdx ].m_FullPath,
-				 FileMode.Open,
-				 FileAccess.Read
-			);
+			try {
+				SingletonMonoBehaviour<FileManager>.Instance.m_FsData[ addIdx ].m_Fs = new FileStream(
+					 SingletonMonoBehaviour<FileManager>.Instance.m_ApplicationPath[ (int)SingletonMonoBehaviour<FileManager>.Instance.m_FsData[ addIdx ].m_ApplicationPathId ] + SingletonMonoBehaviour<FileManager>.Instance.m_FsData[ addIdx ].m_FullPath,
+					 FileMode.Open,
+					 FileAccess.Read
+				);
+			}
+			catch {
+				SingletonMonoBehaviour<FileManager>.Instance.m_FsData.RemoveAt( addIdx );
+				throw;
+			}
 
 			SingletonMonoBehaviour<FileManager>.Instance.m_FsData[ addIdx ].m_Status = eStatus.ReadIn;
 			SingletonMonoBehaviour<FileManager>.Instance.m_FsData[ addIdx ].m_UseDevice = eDevice.SystemIO;
