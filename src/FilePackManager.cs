@@ -285,7 +285,7 @@ internal class FilePackManager
             }
             byte[] _tmp;
             // Marshal size decides how many bytes are taken, e.g. 4 for Int32, 2 for short.
-            int size = Marshal.SizeOf(type);
+            int size = (type == typeof(char)) ? sizeof(char) : Marshal.SizeOf(type);
             _tmp = new byte[size];
             Buffer.BlockCopy(buff, offset, _tmp, 0, size);
             if (reserve)
@@ -334,7 +334,7 @@ internal class FilePackManager
         byte[] _tmp = null;
         object ret = null;
         // Unlike CheckEndian, no byte-order swap happens here; values are read in machine order.
-        int size = Marshal.SizeOf(type);
+        int size = (type == typeof(char)) ? sizeof(char) : Marshal.SizeOf(type);
         if (type == typeof(byte))
         {
             // For byte, byte_num sets the length and the result is a byte array, not a single
@@ -497,7 +497,7 @@ internal class FilePackManager
         {
             // GetBytes uses machine byte order, matching GetData on the same machine.
             _tmp = BitConverter.GetBytes(Convert.ToChar(data));
-            for (int i = 0; i < size; ++i)
+            for (int i = 0; i < _tmp.Length; ++i)
             {
                 buff[offset++] = _tmp[i];
             }
