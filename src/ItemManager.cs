@@ -323,9 +323,9 @@ public class ItemManager : SingletonMonoBehaviour<ItemManager>
 							}
 							break;
 						case 1:
-							// In state 1, an item that has still not moved when it comes round
-							// again is removed instead of waiting out the delay.
-							if(conv_cnt == 3){
+							// In state 1, an item whose object has already been destroyed is
+							// removed instead of waiting out the delay.
+							if(m_ItemObj[i].m_Obj == null){
 								GameObject.Destroy(m_ItemObj[i].m_Obj);
 								m_ItemObj.RemoveAt(i);
 								i--;
