@@ -131,6 +131,9 @@ public class MelletiaIcon : MonoBehaviour {
 				}
 				m_IconList.Add(icon);
 			}
+			else {
+				m_IconList.Add(null);
+			}
 		}
 		
 		
