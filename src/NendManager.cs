@@ -152,7 +152,7 @@ public class NendManager : MonoBehaviour
 
 				public bool IsInterstitialClosed ()
 				{
-								// Stays true after the first close; this class never clears it.
+								// Stays true after a close until the next InterstitialShow.
 								return m_interstitialClose;
 				}
 
@@ -160,6 +160,7 @@ public class NendManager : MonoBehaviour
 				{
 								
 								m_interstitialClick = false;
+								m_interstitialClose = false;
 								// Does not check readiness or a null instance, so callers should
 								// test IsInterstitialLoaded first.
 								NendAdInterstitial.Instance.Show ();
