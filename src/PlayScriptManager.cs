@@ -371,7 +371,7 @@ public class PlayScriptManager
 				case ( byte )eAsOperation.AoLoopNumSet:
 					{
 						//ループ回数を設定する
-						m_LoopNum = ( int )CheckEndian(m_Buff, workOffset, typeof ( short ));
+						m_LoopNum = ( short )CheckEndian(m_Buff, workOffset, typeof ( short ));
 						workOffset += 2;
 					}
 					break;
@@ -380,7 +380,8 @@ public class PlayScriptManager
 						//ループ回数が指定回数に足りない場合は以下の割り込みを実行し、以下の割り込みを実行したら指定回数を加算する
 						bool nextFlag;							//次に行くかどうか
 
-						int cnt = ( int )CheckEndian(m_Buff, workOffset, typeof ( short ));
+						int cnt = ( short )CheckEndian(m_Buff, workOffset, typeof ( short ));
+						workOffset += 2;
 						nextFlag = false;
 						if ( cnt < 0 ) {
 
@@ -408,6 +409,7 @@ public class PlayScriptManager
 							//実行しない場合はカウントを１プラス
 							m_LoopNum++;
 							//オフセットは以下の処理も追加する
+							workOffset += 2;
 						}
 					}
 					break;
@@ -1568,7 +1570,7 @@ public class PlayScriptManager
 		byte[] bytes;
 		// Marshal.SizeOf gives the field width: 4 for int, uint and float, 2 for short, ushort and
 		// char. BlockCopy throws if fewer bytes remain in the buffer.
-		int size = Marshal.SizeOf(type);
+		int size = (type == typeof(char)) ? sizeof(char) : Marshal.SizeOf(type);
 
 
 		bytes = new byte[size];
