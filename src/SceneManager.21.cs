@@ -274,7 +274,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager> {
                         if (goods[l] == 0) {
                             continue;
                         }
-                        UIManager.DeleteUIObj(UIManager.eUIID.UI05LY0001_SHOPITEM, SceneManager.GetItemID(goods[l]));
+                        UIManager.DeleteUIObj(UIManager.eUIID.UI05LY0001_SHOPITEM, SceneManager.GetItemID(goods[l]) + 100);
                     }
                     SceneManager.MakeShopGoodsList();
                     startIndex = SingletonMonoBehaviour<SceneManager>.Instance.m_ListStartShopGoodsIndex;
@@ -299,7 +299,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager> {
                         if (goods[l] == 0) {
                             continue;
                         }
-                        UIManager.DeleteUIObj(UIManager.eUIID.UI05LY0001_SHOPITEM, SceneManager.GetItemID(goods[l]));
+                        UIManager.DeleteUIObj(UIManager.eUIID.UI05LY0001_SHOPITEM, SceneManager.GetItemID(goods[l]) + 100);
                     }
                     SceneManager.MakeShopGoodsList();
                     startIndex = SingletonMonoBehaviour<SceneManager>.Instance.m_ListStartShopGoodsIndex;
