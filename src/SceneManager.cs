@@ -365,17 +365,17 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager> {
 		m_ScreenRateWidth = 1.0f;
 		m_ScreenRateHeight = 1.0f;
 
-		// Both branches assign m_FixHeight to width and height alike, so orientation does not
-		// change these values.
+		// Each branch pairs the screen sides with the design sizes as CalcScreenRate does, which
+		// recomputes these values every frame.
 		if (m_IsPortrait) {
 			m_ScreenWidth = m_FixHeight;
-			m_ScreenHeight = m_FixHeight;
+			m_ScreenHeight = m_FixWidth;
 		} else {
-			m_ScreenWidth = m_FixHeight;
+			m_ScreenWidth = m_FixWidth;
 			m_ScreenHeight = m_FixHeight;
 		}
 		// This ratio maps fixed design units to real pixels. Example: 1920 px over a 960 base
-		// gives 2.0. A zero m_FixHeight makes it infinite.
+		// gives 2.0. A zero m_FixWidth or m_FixHeight makes it infinite.
 		m_ScreenRealRateWidth = UnityEngine.Screen.width / m_ScreenWidth;
 		m_ScreenRealRateHeight = UnityEngine.Screen.height / m_ScreenHeight;
 
