@@ -694,6 +694,10 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 			// uses the first microphone's rate and a one-second looping clip.
 			manager.m_WaveData[0] = new WaveData(1.0f, 44100, 16, 1, 0.1f, 500.0f, 0.1f);
 			manager.m_WaveData[0].CheckMicrophone();
+			if(Microphone.IsRecording(null))
+			{
+				Microphone.End(null);
+			}
 			manager.m_WaveData[0].StartRecord(manager.m_WaveData[0].m_MicFreqMax, 1);
 			
 			// プレイ用スクリプトが有効になっている場合
@@ -4511,7 +4515,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 			// The one-element array is discarded right away; data_tmp ends up holding the stored
 			// copy's array, which is then copied back in by OverWriteWave.
 			float[] data_tmp = new float[1];
-			data_tmp = m_Troll[m_TrollIndex - 1].m_Data;
+			data_tmp = m_Troll[troll_index - 1].m_Data;
 			
 			// 現在編集中の本データを編集メモリに格納する
 			m_Troll[m_TrollIndex - 1].OverWriteWave(ref this.m_Data);
@@ -5571,7 +5575,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 		// 再生を終了する
 		public bool EndPlaying()
 		{
-			if(m_EnableMicrophone == false)
+			if(m_EnableMicrophone == false && m_ControlKind != 1)
 			{
 				return false;
 			}
