@@ -250,8 +250,8 @@ public class TextCameraManager : SingletonMonoBehaviour<TextCameraManager> {
 		// Inverts the mapping above, converting a world position and rotation into look-at,
 		// distance and Euler values; it does not move the camera, so call the parameterless
 		// overload afterward.
-		Vector3 dis = Quaternion.Euler(-rot.x,rot.y - 180.0f,rot.z) * lookpos;
-		dis = -dis + pos;
+		Vector3 dis = Quaternion.Euler(rot.x,rot.y - 180.0f,rot.z) * lookpos;
+		dis = new Vector3(dis.x - pos.x, pos.y + dis.y, dis.z - pos.z);
 		SingletonMonoBehaviour<TextCameraManager>.Instance.m_LookAt = dis;
 		SingletonMonoBehaviour<TextCameraManager>.Instance.m_Distance = dist;
 		// Stores Y minus 180 so that adding 180 in the parameterless overload returns the caller's
