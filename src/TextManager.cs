@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /**
 	文字列管理クラス
@@ -162,9 +163,9 @@ public class TextManager : SingletonMonoBehaviour<TextManager> {
 									}
 									if (0 <= end_index) {
 										// float.Parse throws on malformed text, and that aborts
-										// the whole TextObj constructor. The parse also follows
-										// the current culture's decimal separator.
-										m_ImgData[i].m_PositionX = float.Parse(message.Substring(start_index, (end_index - start_index)));
+										// the whole TextObj constructor. The parse always uses
+										// "." as the decimal separator.
+										m_ImgData[i].m_PositionX = float.Parse(message.Substring(start_index, (end_index - start_index)), CultureInfo.InvariantCulture);
 									}
 									else {
 										//エラー
@@ -185,7 +186,7 @@ public class TextManager : SingletonMonoBehaviour<TextManager> {
 										end_index	= message.IndexOf(TextManager.m_ImgTag[(int)eImgTag.End], start_index);
 									}
 									if (0 <= end_index) {
-										m_ImgData[i].m_PositionY = float.Parse(message.Substring(start_index, (end_index - start_index)));
+										m_ImgData[i].m_PositionY = float.Parse(message.Substring(start_index, (end_index - start_index)), CultureInfo.InvariantCulture);
 									}
 									else {
 										//エラー
@@ -206,7 +207,7 @@ public class TextManager : SingletonMonoBehaviour<TextManager> {
 										end_index	= message.IndexOf(TextManager.m_ImgTag[(int)eImgTag.End], start_index);
 									}
 									if (0 <= end_index) {
-										m_ImgData[i].m_PositionZ = float.Parse(message.Substring(start_index, (end_index - start_index)));
+										m_ImgData[i].m_PositionZ = float.Parse(message.Substring(start_index, (end_index - start_index)), CultureInfo.InvariantCulture);
 									}
 									else {
 										//エラー
@@ -227,7 +228,7 @@ public class TextManager : SingletonMonoBehaviour<TextManager> {
 										end_index	= message.IndexOf(TextManager.m_ImgTag[(int)eImgTag.End], start_index);
 									}
 									if (0 <= end_index) {
-										m_ImgData[i].m_Width = float.Parse(message.Substring(start_index, (end_index - start_index)));
+										m_ImgData[i].m_Width = float.Parse(message.Substring(start_index, (end_index - start_index)), CultureInfo.InvariantCulture);
 									}
 									else {
 										//エラー
@@ -248,7 +249,7 @@ public class TextManager : SingletonMonoBehaviour<TextManager> {
 										end_index	= message.IndexOf(TextManager.m_ImgTag[(int)eImgTag.End], start_index);
 									}
 									if (0 <= end_index) {
-										m_ImgData[i].m_Height = float.Parse(message.Substring(start_index, (end_index - start_index)));
+										m_ImgData[i].m_Height = float.Parse(message.Substring(start_index, (end_index - start_index)), CultureInfo.InvariantCulture);
 									}
 									else {
 										//エラー
@@ -981,6 +982,7 @@ public class TextManager : SingletonMonoBehaviour<TextManager> {
 						for (int j=0; j<SingletonMonoBehaviour<TextManager>.Instance.m_TextObj[i].m_ImgData.Length; j++) {
 							if (null != SingletonMonoBehaviour<TextManager>.Instance.m_TextObj[i].m_ImgData[j].m_SrcName) {
 								UIManager.DeleteUIObj(UIManager.eUIID.UI00LY0005_BOX, SingletonMonoBehaviour<TextManager>.Instance.m_TextObj[i].m_ImgData[j].m_IndexUI);
+								UIManager.DeleteUIObj(UIManager.eUIID.UI00LY0005_BOX, SingletonMonoBehaviour<TextManager>.Instance.m_TextObj[i].m_ImgData[j].m_IndexUI + 1);
 							}
 						}
 					}
