@@ -43,7 +43,7 @@ public class UIFrontCameraManager : SingletonMonoBehaviour<UIFrontCameraManager>
 		m_Camera.rect = CalcAspect(SceneManager.GetFixWidth(), SceneManager.GetFixHeight());
 		// Only objects on layer 8 are drawn by this camera.
 		m_Camera.cullingMask = 1 << 8;
-		m_Camera.clearFlags = CameraClearFlags.SolidColor;
+		m_Camera.clearFlags = CameraClearFlags.Depth;
 		m_Camera.depth = 20;
     }
 
