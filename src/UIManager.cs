@@ -1067,7 +1067,8 @@ public class UIManager : SingletonMonoBehaviour<UIManager>
 	public static bool HitTest( eUIID id, string name, float x, float y, int index = 0 )
 	{
 		UIObj obj = FindUIObj( id, index );
-		if ( obj != null && obj.m_Obj.transform.Find( c_StartName ).GetComponent<GUITexture>().HitTest( new Vector3( x, y, 0.0f ) ) == true )
+		Transform aChild = ( obj != null ) ? obj.m_Obj.transform.Find( name ) : null;
+		if ( aChild != null && aChild.GetComponent<GUITexture>().HitTest( new Vector3( x, y, 0.0f ) ) == true )
 		{
 			return true;
 		}
@@ -2625,12 +2626,12 @@ public class UIManager : SingletonMonoBehaviour<UIManager>
 					obj.m_RegInt /= 1.2f;
 					// 存在時間
 					obj.m_RegFloat += Time.deltaTime;
-					// After 1.5 s the panel queues its own removal. The removal uses the default
-					// index 0.
+					// After 1.5 s the panel queues its own removal. The removal uses the panel's
+					// own index.
 					if ( obj.m_RegFloat >= 1.5f )
 					{
 						// The delete runs at the end of this Update, after this frame's layout.
-						DeleteUIObj( UIManager.eUIID.UI12LY0002_GETONPU );
+						DeleteUIObj( UIManager.eUIID.UI12LY0002_GETONPU, obj.m_Index );
 					}
 				}
 				break;
