@@ -353,6 +353,7 @@ internal class UVAnimManager
 			case (byte)eAsOperation.AoLoopNumGoto:
 
 				loop = (short)CheckEndian(m_Buff, index, typeof(short));
+				index += 2;
 				enable = false;
 				// A negative count jumps whenever m_LoopNum is a multiple of |count|. A positive
 				// count jumps once m_LoopNum reaches it. Otherwise the counter is incremented.
@@ -379,6 +380,7 @@ internal class UVAnimManager
 				else
 				{
 					m_LoopNum++;
+					index += 2;
 				}
 
 				break;
@@ -417,7 +419,8 @@ internal class UVAnimManager
 				float fv = 1.0f - ((float)((short)CheckEndian(m_Buff, index, typeof(short))) / 100.0f);
 				index += 2;
 				// rand and u index m_SubObjectName and m_MaterialName.
-				GameObject obj = m_Obj.transform.FindChild(m_SubObjectName[rand]).gameObject;
+				Transform child = m_Obj.transform.FindChild(m_SubObjectName[rand]);
+				GameObject obj = (child != null) ? child.gameObject : null;
 				if (obj != null)
 				{
 					//メッシュ
@@ -570,7 +573,7 @@ internal class UVAnimManager
 
 		// エンディアン可変中継処理
         byte[] t;
-		int size = Marshal.SizeOf(type);
+		int size = (type == typeof(char)) ? sizeof(char) : Marshal.SizeOf(type);
 		t = new byte[size];
 		Buffer.BlockCopy(buff, offset, t, 0, size);
 
