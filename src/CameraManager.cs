@@ -308,12 +308,13 @@ public class CameraManager : SingletonMonoBehaviour<CameraManager> {
     //視点をカメラの向きと距離で決める
     Vector3 local_pos = new Vector3( 0.0f, 0.0f, dist );
     //カメラの回転値になるクオータニオン
-    Quaternion local_rot = Quaternion.Euler( -rot.x, rot.y - 180.0f, rot.z );
+    Quaternion local_rot = Quaternion.Euler( rot.x, rot.y - 180.0f, rot.z );
     //カメラの位置を決める
     local_pos = local_rot * local_pos;
-    // Look-at is the given camera position minus the offset rotated back. The stored yaw is rot.y
-    // - 180, and CalcCameraParameter adds 180 again, so the resulting transform yaw equals rot.y.
-    local_pos = -local_pos + pos;
+    // Look-at undoes the parameterless overload's mapping: x and z are the offset minus the given
+    // position, y is the position plus the offset. The stored yaw is rot.y - 180, and
+    // CalcCameraParameter adds 180 again, so the resulting transform yaw equals rot.y.
+    local_pos = new Vector3( local_pos.x - pos.x, pos.y + local_pos.y, local_pos.z - pos.z );
 
     //カメラ視点座標
     SingletonMonoBehaviour<CameraManager>.Instance.m_LookAt = local_pos;

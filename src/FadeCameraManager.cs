@@ -161,8 +161,8 @@ public class FadeCameraManager : SingletonMonoBehaviour<FadeCameraManager>
 	public static void CalcCameraParameter( Vector3 pos, Vector3 rot, float dist )
 	{
 		Vector3	kPos	= new Vector3( 0, 0, dist );
-		kPos = Quaternion.Euler( -rot.x, rot.y-180, rot.z ) * kPos;
-		kPos = -kPos + pos;
+		kPos = Quaternion.Euler( rot.x, rot.y-180, rot.z ) * kPos;
+		kPos = new Vector3( kPos.x - pos.x, pos.y + kPos.y, kPos.z - pos.z );
 		Instance.m_LookAt		= kPos;
 		Instance.m_Distance		= dist;
 		// Stored with 180 subtracted, matching the 180 the other overload adds back to the

@@ -234,13 +234,13 @@ public class MarqueeCameraManager : SingletonMonoBehaviour<MarqueeCameraManager>
 		// 向きベクトルを生成
 		Vector3 direct = new Vector3( 0.0f, 0.0f, dist );
 		// カメラの回転分向きベクトルを回転させるのだ
-		direct = Quaternion.Euler( -rot.x, rot.y - 180.0f, rot.z ) * direct;		// カメラ回転を考慮
+		direct = Quaternion.Euler( rot.x, rot.y - 180.0f, rot.z ) * direct;		// カメラ回転を考慮
 
 		// カメラのトランスフォーム位置を設定
-		direct = -direct + pos;
+		direct = new Vector3( direct.x - pos.x, pos.y + direct.y, direct.z - pos.z );
 
-		// The look-at point is the given position minus the rotated distance vector, so the
-		// no-argument overload can rebuild the position from it.
+		// The look-at point undoes the no-argument overload's mapping, so that overload rebuilds
+		// the given position from it.
 		MarqueeCameraManager.Instance.m_LookAt	= direct;
 		MarqueeCameraManager.Instance.m_Distance = dist;
 		// Stores y minus 180 because CalcCameraParameter() adds 180 back when it builds the

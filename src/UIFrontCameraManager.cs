@@ -181,8 +181,8 @@ public class UIFrontCameraManager : SingletonMonoBehaviour<UIFrontCameraManager>
 	static public void CalcCameraParameter(Vector3 pos, Vector3 rot, float dist)
 	{
 		Vector3 dis = new Vector3(0, 0, dist);
-		Vector3 camera_at = Quaternion.Euler(-rot.x, rot.y - 180, rot.z) * dis;
-		camera_at = -camera_at + pos;
+		Vector3 camera_at = Quaternion.Euler(rot.x, rot.y - 180, rot.z) * dis;
+		camera_at = new Vector3(camera_at.x - pos.x, pos.y + camera_at.y, camera_at.z - pos.z);
 
 		Instance.m_LookAt = camera_at;
 		Instance.m_Distance = dist;

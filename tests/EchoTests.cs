@@ -80,7 +80,7 @@ public class EchoTests
 	/// <summary>The Galviro standing in the middle of the room.</summary>
 	static string[] InTheMiddle(Play play)
 	{
-		return Regex.Matches(play.Screen, "^collider ColliGalviro \\S+/(np\\d\\d_[a-z0-9]+)_body at \\(320,478\\)", RegexOptions.Multiline)
+		return Regex.Matches(play.Screen, "^collider ColliGalviro \\S+/(np\\d\\d_[a-z0-9]+)_body at \\(320,418\\)", RegexOptions.Multiline)
 			.Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
 	}
 
@@ -132,7 +132,7 @@ public class EchoTests
 		Assert.Contains("ZUKANINFO(Clone)/num2 (x:93, y:1024, w:18, h:30) tex=ui07tx0003_zukanNum1 ", play.Screen);
 		Assert.Contains("ZUKANINFO(Clone)/num12 (x:381, y:985, w:18, h:30) tex=ui07tx0003_zukanNum1 ", play.Screen);
 		Assert.Contains("UI06LY0001_PER(Clone)/num2 (x:160, y:167, w:26, h:40) tex=galviro_num3 ", play.Screen);
-		Assert.Contains("np01_galviro_body at (320,478)", play.Screen);
+		Assert.Contains("np01_galviro_body at (320,418)", play.Screen);
 
 		// The list, in book order, turns a page at a time with a quick swipe in its band.
 		Assert.Contains("np01_galviro_body at (107,240)", play.Screen);
@@ -172,8 +172,8 @@ public class EchoTests
 		Assert.Contains("sound: KO_SYSTEM_NG", play.Screen);
 		Assert.DoesNotContain("KO_GALVIRO_SELECT", play.Screen);
 		play.Do("wait 2");
-		Assert.Contains("np01_galviro_body at (320,478)", play.Screen);
-		Assert.DoesNotContain("np02_kodamayoru_body at (320,478)", play.Screen);
+		Assert.Contains("np01_galviro_body at (320,418)", play.Screen);
+		Assert.DoesNotContain("np02_kodamayoru_body at (320,418)", play.Screen);
 		Assert.Contains(c_Description, play.Screen);
 
 		// The one already shown: a refusal too.
