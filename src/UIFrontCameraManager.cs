@@ -43,7 +43,7 @@ public class UIFrontCameraManager : SingletonMonoBehaviour<UIFrontCameraManager>
 		m_Camera.rect = CalcAspect(SceneManager.GetFixWidth(), SceneManager.GetFixHeight());
 		// Only objects on layer 8 are drawn by this camera.
 		m_Camera.cullingMask = 1 << 8;
-		m_Camera.clearFlags = CameraClearFlags.SolidColor;
+		m_Camera.clearFlags = CameraClearFlags.Depth;
 		m_Camera.depth = 20;
     }
 
@@ -181,8 +181,8 @@ public class UIFrontCameraManager : SingletonMonoBehaviour<UIFrontCameraManager>
 	static public void CalcCameraParameter(Vector3 pos, Vector3 rot, float dist)
 	{
 		Vector3 dis = new Vector3(0, 0, dist);
-		Vector3 camera_at = Quaternion.Euler(-rot.x, rot.y - 180, rot.z) * dis;
-		camera_at = -camera_at + pos;
+		Vector3 camera_at = Quaternion.Euler(rot.x, rot.y - 180, rot.z) * dis;
+		camera_at = new Vector3(camera_at.x - pos.x, pos.y + camera_at.y, camera_at.z - pos.z);
 
 		Instance.m_LookAt = camera_at;
 		Instance.m_Distance = dist;
