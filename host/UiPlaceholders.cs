@@ -69,7 +69,7 @@ public static class UiPlaceholders
 		Make.Gui(U(ID.UI00LY0004_WINDOW), "btn_ok", 0f, -0.22f, 150, 80);
 		Make.Gui(U(ID.UI00LY0004_WINDOW), "btn_no", 0.25f, -0.22f, 150, 80);
 		// Wallpaper page: 8 thumbnails "01".."08" in a 4x2 grid, each a "btn" with a "lock" on it
-		// (SelectWallPaper); the NEW marks (SceneManager.4.cs:288) sit at their top right corners.
+		// (SelectWallPaper); the NEW marks (SceneManager_DescriptionPages.cs:288) sit at their top right corners.
 		for (int i = 0; i < 8; i++) {
 			GameObject slot = Make.Child(U(ID.UI06LY0008_DL), (i + 1).ToString("00"));
 			float dx = -0.295f + 0.22f * (i % 4), dy = 0.07f - 0.145f * (i / 4);

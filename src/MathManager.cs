@@ -146,7 +146,7 @@ public static class MathManager
 	/// <summary>
 	/// A span of DateTime ticks counted in whole hours, whole minutes and whole seconds, each the
 	/// whole span in that unit (truncated toward zero), not a clock reading: 3723 seconds gives
-	/// hh 1, mm 62, ss 3723. The callers (SceneManager.14.cs GenerateGalviro, CheckInsectPest)
+	/// hh 1, mm 62, ss 3723. The callers (SceneManager_Generation.cs GenerateGalviro, CheckInsectPest)
 	/// use ss as the elapsed seconds and divide by it, so ss must be the total. A negative span
 	/// gives negative counts.
 	/// </summary>

@@ -21,16 +21,16 @@ public class StringManager
 	/// メッセージID.
 	/// The values are indexes into the message table. Callers reach past some names with an
 	/// offset, so each such name is followed by a gap of unnamed values its offsets land on:
-	///   M003_00 + m_UnlockId1/2 (1..39: 1-30 a book number, 31-39 a bonsai level; SceneManager.5.cs:255, 267)
-	///   M011_00 / M011_01 + (m_BookNumber - 1) * 2 (book 1..30; SceneManager.7.cs:560, 573): the two
+	///   M003_00 + m_UnlockId1/2 (1..39: 1-30 a book number, 31-39 a bonsai level; SceneManager_RegisterItem.cs:255, 267)
+	///   M011_00 / M011_01 + (m_BookNumber - 1) * 2 (book 1..30; SceneManager_BuyAndSettings.cs:560, 573): the two
 	///     are interleaved, title and text of book n at M011_00 + 2(n-1) and M011_01 + 2(n-1)
-	///   M014_01 + galviro_type - 1 (0..7; SceneManager.22.cs:835)
-	///   M016_01 + 0, 1, 2 (SceneManager.21.cs:461-474)
-	///   M017_00 + item (0..29; SceneManager.21.cs:374)
-	///   M040_00 + item (0..29; SceneManager.5.cs, 21.cs:462)
-	/// SceneManager.21.cs GetItemDescriptionName casts plain ints to eMesID, one per item 0..29:
+	///   M014_01 + galviro_type - 1 (0..7; SceneManager_NotesAndItems.cs:835)
+	///   M016_01 + 0, 1, 2 (SceneManager_GoodsListAndUnlock.cs:461-474)
+	///   M017_00 + item (0..29; SceneManager_GoodsListAndUnlock.cs:374)
+	///   M040_00 + item (0..29; SceneManager_RegisterItem.cs, SceneManager_GoodsListAndUnlock.cs:462)
+	/// SceneManager_GoodsListAndUnlock.cs GetItemDescriptionName casts plain ints to eMesID, one per item 0..29:
 	/// items 0-2 -> 79, 3-11 -> 80, 12-20 -> 81, 21 -> 82, 22 -> 83, 23-25 -> 0, 26 -> 84,
-	/// 27 -> 85, 28 -> 86, 29 -> 87. The shop's purchase texts (SceneManager.5.cs) group the same
+	/// 27 -> 85, 28 -> 86, 29 -> 87. The shop's purchase texts (SceneManager_RegisterItem.cs) group the same
 	/// items under the prefixes M005_11 (items 1, 2), M005_12 (3-8), M005_13 (12), M005_14 (21),
 	/// M005_15 (22), M050_10/11/12 (23-25, the point packs), M005_16 (26), M005_17 (27),
 	/// M005_18 (28), M005_19 (29). So 79..87 are M005_11..M005_19 in order, and 0, given to the
@@ -42,8 +42,8 @@ public class StringManager
 	{
 		M000_00 = 0,
 
-		// 説明メニュー: M002_nn = 1 + nn (SceneManager.3.cs takes M002_01 as the one after M002_00);
-		// the B entries (layouts only, SceneManager.14.cs:61-97) follow them.
+		// 説明メニュー: M002_nn = 1 + nn (SceneManager_DebugAndMessages.cs takes M002_01 as the one after M002_00);
+		// the B entries (layouts only, SceneManager_Generation.cs:61-97) follow them.
 		M002_00 = 1,
 		M002_01,
 		M002_02,
@@ -71,7 +71,7 @@ public class StringManager
 		M004_02,
 		M004_03,
 
-		// 63..67 unused, so that M005_11..M005_19 are 79..87 (SceneManager.21.cs:382-414).
+		// 63..67 unused, so that M005_11..M005_19 are 79..87 (SceneManager_GoodsListAndUnlock.cs:382-414).
 		M005_00 = 68,
 		M005_01,
 		M005_02,
@@ -256,7 +256,7 @@ public class StringManager
 	//-----------------------------------------------------
 	/// <summary>
 	/// The text of the entry offset past id: its name, with "+offset" past offset 0, and the
-	/// format slots of the texts callers pass to string.Format (SceneManager.9.cs:445, 466;
+	/// format slots of the texts callers pass to string.Format (SceneManager_TutorialAndCatch.cs:445, 466;
 	/// 12.cs:343): M100_00 one, M100_01 two.
 	/// </summary>
 	private static string MakeEntryText(eMesID id, int offset)

@@ -128,13 +128,13 @@ def kodama_row(i, name, level, move, book, wp_no, wp_lv):
 # Buy (points; items > 13 cost Buy x (bonsai level + 1), except 23-25 and 29), Money_ID
 # (1: a real-money purchase), ParamA/B/C, UnlockItem_ID (1-based item that must be owned),
 # UnlockId1/2 (1-30 book number caught, 31-39 bonsai level >= id-30), ShopNumber, name.
-# Tree upgrades 1..8 are bought in the order the shop dialog allows (SceneManager.5.cs):
+# Tree upgrades 1..8 are bought in the order the shop dialog allows (SceneManager_RegisterItem.cs):
 # 3, 4, 1, 5, 6, 2, 7, 8, each raising the bonsai level by one.
 # TREE_LV2, BIRDLIME and GROWTH cost no more than the points the tutorial leaves (7) and the
 # bird-lime lasts seconds, so the shop can be played through without waiting for catches.
 # TREE_LV3 and TREE_LV4 cost a point each and are opened by book 1 too, so bonsai level 4
 # (where the countdown's ad skip shows) is three purchases after the tutorial.
-# The Shop's tree list pages to start index 2 at most (SceneManager.20.cs:763), so it never holds
+# The Shop's tree list pages to start index 2 at most (SceneManager_EchoAndBonsaiLists.cs:763), so it never holds
 # more than five entries: the bonsai, the next tree, DECO09, DECO10 and the watering can. The
 # other decorations could not be reached there, so they are not for sale (Buy 0).
 ITEM = '<hBBiiBB2xiiiBBBBB40s120s40s3xi'
