@@ -7,7 +7,7 @@ using System.IO;
 public class MelletiaIcon : MonoBehaviour {
 	
 	/* Prope管理用インスタンス */
-	private static MelletiaIcon s_inctance;
+	private static MelletiaIcon s_instance;
 	
 	/* アイコン系 */
 	private List<Texture2D> m_IconList;
@@ -27,14 +27,14 @@ public class MelletiaIcon : MonoBehaviour {
 	/* オブジェクト構築 */
 	void Awake () {
 		// 存在しなければ、インスタンスを登録する
-		if (null == s_inctance) {
-			s_inctance = this;
+		if (null == s_instance) {
+			s_instance = this;
 			
 			// シーン間でオブジェクトを維持するための処理を追加
 			DontDestroyOnLoad(gameObject);
 		}
 		// 既にインスタンスが登録されているので、自身を破棄(１シーンに複数作りも自身を破棄)
-		else if (this != s_inctance) {
+		else if (this != s_instance) {
 			Destroy(gameObject);
 		}
 		
@@ -49,13 +49,13 @@ public class MelletiaIcon : MonoBehaviour {
 	
 	/* アイコン付きならアイコンリストを返す */
 	public static Texture2D[] GetIconList() {
-		if(s_inctance == null) {
+		if(s_instance == null) {
 			return null;
 		}
-		if(s_inctance.m_load == false) {
+		if(s_instance.m_load == false) {
 			return null;
 		}
-		return s_inctance.m_IconList.ToArray();
+		return s_instance.m_IconList.ToArray();
 	}
 
 	/* アイコン選択時のイベント処理 */
@@ -67,8 +67,8 @@ public class MelletiaIcon : MonoBehaviour {
 	}
 	/* アイコン選択時のイベント処理 */
 	public static void ClickIcon(int a_id) {
-		if(s_inctance != null) {
-			s_inctance.clickIcon(a_id);
+		if(s_instance != null) {
+			s_instance.clickIcon(a_id);
 		}
 	}
 	

@@ -1645,39 +1645,39 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 	
 			// データの取り出し
 			int p = 0;
-			WaveInfo hoge =new WaveInfo();
+			WaveInfo wave_info =new WaveInfo();
 	
-			hoge.m_RiffChunkID = (byte[])FilePackManager.GetData(typeof(byte), data, ref p, 4);
-			hoge.m_RiffChunkSize =(int)FilePackManager.GetData(typeof(int), data, ref p, 1);
-			hoge.m_RiffFormatType = (byte[])FilePackManager.GetData( typeof(byte), data, ref p, 4);
-			hoge.m_FormatChunkID = (byte[])FilePackManager.GetData( typeof(byte), data, ref p, 4) ;
-			hoge.m_FormatChunkSize = (int)FilePackManager.GetData(typeof(int), data, ref p, 1);
-			hoge.m_FormatID = (short)FilePackManager.GetData( typeof(short), data, ref p, 1);
-			hoge.m_Channel = (short)FilePackManager.GetData( typeof(short), data, ref p, 1);
-			hoge.m_SamplingRate = (int)FilePackManager.GetData(typeof(int), data, ref p, 1);
-			hoge.m_DataRate =(int)FilePackManager.GetData( typeof(int), data, ref p, 1);
-			hoge.m_BlockSize = (short)FilePackManager.GetData(typeof(short), data, ref p, 1);
-			hoge.m_SamplingBit = (short)FilePackManager.GetData(typeof(short), data, ref p, 1);
-			hoge.m_DataChunkID = (byte[])FilePackManager.GetData(typeof(byte), data, ref p, 4);
-			hoge.m_DataChunkSize = (int)FilePackManager.GetData(typeof(int), data, ref p, 1);
+			wave_info.m_RiffChunkID = (byte[])FilePackManager.GetData(typeof(byte), data, ref p, 4);
+			wave_info.m_RiffChunkSize =(int)FilePackManager.GetData(typeof(int), data, ref p, 1);
+			wave_info.m_RiffFormatType = (byte[])FilePackManager.GetData( typeof(byte), data, ref p, 4);
+			wave_info.m_FormatChunkID = (byte[])FilePackManager.GetData( typeof(byte), data, ref p, 4) ;
+			wave_info.m_FormatChunkSize = (int)FilePackManager.GetData(typeof(int), data, ref p, 1);
+			wave_info.m_FormatID = (short)FilePackManager.GetData( typeof(short), data, ref p, 1);
+			wave_info.m_Channel = (short)FilePackManager.GetData( typeof(short), data, ref p, 1);
+			wave_info.m_SamplingRate = (int)FilePackManager.GetData(typeof(int), data, ref p, 1);
+			wave_info.m_DataRate =(int)FilePackManager.GetData( typeof(int), data, ref p, 1);
+			wave_info.m_BlockSize = (short)FilePackManager.GetData(typeof(short), data, ref p, 1);
+			wave_info.m_SamplingBit = (short)FilePackManager.GetData(typeof(short), data, ref p, 1);
+			wave_info.m_DataChunkID = (byte[])FilePackManager.GetData(typeof(byte), data, ref p, 4);
+			wave_info.m_DataChunkSize = (int)FilePackManager.GetData(typeof(int), data, ref p, 1);
 	
-			//hogeからデータを参照し波形を決める。
-			m_Channel = hoge.m_Channel;
-			m_SamplingRate = hoge.m_SamplingRate;
-			m_SamplingBit = hoge.m_SamplingBit;
+			//wave_infoからデータを参照し波形を決める。
+			m_Channel = wave_info.m_Channel;
+			m_SamplingRate = wave_info.m_SamplingRate;
+			m_SamplingBit = wave_info.m_SamplingBit;
 			
 			// Only 8-bit and 16-bit PCM are decoded. Any other bit depth leaves the previous data
 			// in place but still recomputes the play time.
 			if(m_SamplingBit == 8)
 			{
-				m_Length = hoge.m_DataChunkSize;
+				m_Length = wave_info.m_DataChunkSize;
 				
 				m_Data = new float[m_Length];
 				FilePackManager.GetWaveData(typeof(byte), data, ref m_Data, m_Length);
 			}
 			else if(m_SamplingBit == 16)
 			{
-				m_Length = hoge.m_DataChunkSize/2;
+				m_Length = wave_info.m_DataChunkSize/2;
 				
 				m_Data = new float[m_Length];
 				FilePackManager.GetWaveData(typeof(short), data, ref m_Data, m_Length);
