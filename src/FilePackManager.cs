@@ -456,7 +456,7 @@ internal class FilePackManager
             for (int i = 0; i < data_length; ++i)
             {
                 // Unsigned 8-bit, centred at 128: 0 maps to -1, 128 to 0, 255 to about 0.992.
-                data[i] = (float)((float)buff[i] - 128f) / 128f;
+                data[i] = (buff[i] - 128f) / 128f;
             }
         }
         else if (type == typeof(short))
@@ -467,7 +467,7 @@ internal class FilePackManager
                 Buffer.BlockCopy(buff, index, sub, 0, sub_length);
                 // Signed 16-bit divided by 32768: -32768 maps to -1, 32767 to about 0.99997. Read
                 // in machine byte order.
-                data[i] = (float)((float)BitConverter.ToInt16(sub, 0) / 32768f);
+                data[i] = BitConverter.ToInt16(sub, 0) / 32768f;
                 index += sub_length;
             }
         }

@@ -188,29 +188,29 @@ public class LightManager : SingletonMonoBehaviour<LightManager>
             LightInfo.BODY data = bin.GetData((int)id);
 
             // 座標
-            setting.m_Position = new Vector3((float)data.m_PosX, (float)data.m_PosY, (float)data.m_PosZ);
+            setting.m_Position = new Vector3(data.m_PosX, data.m_PosY, data.m_PosZ);
             // 回転
-            setting.m_Rotation = new Vector3((float)data.m_RotX, (float)data.m_RotY, (float)data.m_RotZ);
+            setting.m_Rotation = new Vector3(data.m_RotX, data.m_RotY, data.m_RotZ);
             // アンビエントライト
             RenderSettings.ambientLight = new Color(
-                (float)((float)data.m_AmbientColorR / 255f),
-                (float)((float)data.m_AmbientColorG / 255f),
-                (float)((float)data.m_AmbientColorB / 255f),
-                (float)((float)data.m_AmbientColorA / 255f));
+                data.m_AmbientColorR / 255f,
+                data.m_AmbientColorG / 255f,
+                data.m_AmbientColorB / 255f,
+                data.m_AmbientColorA / 255f);
             // 表示判定
             setting.m_IsBillBoard = Convert.ToBoolean(data.m_IsBillBoard);
             // ライトの種類
             setting.m_Type = (eLightTypeID)data.m_Type;
             // ライトの色
             setting.m_Color = new Color(
-                (float)((float)data.m_ColorR / 255f),
-                (float)((float)data.m_ColorG / 255f),
-                (float)((float)data.m_ColorB / 255f),
-                (float)((float)data.m_ColorA / 255f));
+                data.m_ColorR / 255f,
+                data.m_ColorG / 255f,
+                data.m_ColorB / 255f,
+                data.m_ColorA / 255f);
             // ライトの影響力
-            setting.m_Intensity = (float)data.m_Intensity;
+            setting.m_Intensity = data.m_Intensity;
             // ライトの最大距離
-            setting.m_Range = (float)data.m_Range;
+            setting.m_Range = data.m_Range;
 
             // 指定指定を更新
             setting.m_Enable = enable;
