@@ -1356,8 +1356,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager> {
 					}
 
 					// Tutorial用実装コダマのポインタ設定
-					Vector3 tut_target_pos = new Vector3( 0.0f, 0.0f, 0.0f );
-					tut_target_pos = CharacterManager.GetPosition( CharacterManager.eCharaID.NP01_GALVIRO, 9999 );
+					Vector3 tut_target_pos = CharacterManager.GetPosition( CharacterManager.eCharaID.NP01_GALVIRO, 9999 );
 					
 					m_TutorialSubStep		= 1000;
 					m_NextTutorialSubStep	= 0;
@@ -1544,8 +1543,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager> {
 				}
 				else if( m_TutorialSubStep == 2000 )
 				{
-					Vector3 tut_target_pos = new Vector3( 0.0f, 0.0f, 0.0f );
-					tut_target_pos = CharacterManager.GetPosition( CharacterManager.eCharaID.NP01_GALVIRO, 9998 );
+					Vector3 tut_target_pos = CharacterManager.GetPosition( CharacterManager.eCharaID.NP01_GALVIRO, 9998 );
 
 					m_TutorialSubStep		= 3000;
 					m_NextTutorialSubStep	= 0;
@@ -1720,8 +1718,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager> {
 				}
 				else if( m_TutorialSubStep == 2000 )
 				{
-					Vector3 tut_target_pos = new Vector3( 0.0f, 0.0f, 0.0f );
-					tut_target_pos = CharacterManager.GetPosition( CharacterManager.eCharaID.NP01_GALVIRO, 9998 );
+					Vector3 tut_target_pos = CharacterManager.GetPosition( CharacterManager.eCharaID.NP01_GALVIRO, 9998 );
 					
 					tut_target_pos = new Vector3( -12.0f, 62.0f, 10.0f );
 

@@ -178,10 +178,8 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager>
 		if(FileManager.GetBinLength(FileManager.eFolderR.Save, c_SaveDataName) > 32)
 		{
 			// セーブデータ(.bin)のサイズが32byteより大きければ読み込む
-			// 変数に、現在のセーブデータの外部ファイル(.bin)の容量分の配列変数を用意する
-			byte[] bin_bytes = new byte[FileManager.GetBinLength(FileManager.eFolderR.Save, c_SaveDataName)];
 			// 変数に、読み込んだセーブデータの外部ファイル(.bin)の内容を全て入れ込む
-			bin_bytes = FileManager.GetBinData(FileManager.eFolderR.Save, c_SaveDataName);
+			byte[] bin_bytes = FileManager.GetBinData(FileManager.eFolderR.Save, c_SaveDataName);
 			// セーブデータの構造体型変数の中に、現在のセーブデータの外部ファイル(.bin)の内容を反映する
 			if(ReflectSaveData(bin_bytes) == false) {
 				// 反映できなかった場合は、セーブデータに初期化(新規)をしたあと、保存する

@@ -4512,10 +4512,8 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 				return;
 			}
 			
-			// The one-element array is discarded right away; data_tmp ends up holding the stored
-			// copy's array, which is then copied back in by OverWriteWave.
-			float[] data_tmp = new float[1];
-			data_tmp = m_Troll[troll_index - 1].m_Data;
+			// data_tmp holds the requested copy's array, which OverWriteWave then copies back in.
+			float[] data_tmp = m_Troll[troll_index - 1].m_Data;
 			
 			// 現在編集中の本データを編集メモリに格納する
 			m_Troll[m_TrollIndex - 1].OverWriteWave(ref this.m_Data);
