@@ -161,8 +161,7 @@ public class FileManager : SingletonMonoBehaviour<FileManager> {
 
 		m_FsData = new List<FsData>();
 
-		// Indexed by eAppPath, so its size must follow eAppPath.Max.
-		m_ApplicationPath = new string[2];
+		m_ApplicationPath = new string[(int)eAppPath.Max];
 
 		m_ApplicationPath[ (int)eAppPath.streamingAssets ] = Application.streamingAssetsPath;
 		m_ApplicationPath[ (int)eAppPath.persistentData ] = Application.persistentDataPath;
