@@ -801,23 +801,23 @@ m_GenerateData.Add( new GenerateData( index, chr_id, new Vector3( 0f, 0f, 0f ), 
 	// ********************************************************************
 	public static Vector3 GetGeneratePoint( CharacterManager.eCharaID char_id, int point_index )
 	{
-		float	adj_x = 0f;
+		float	adj_y = 0f;
 		if( char_id == CharacterManager.eCharaID.NP04_KODAMANJU )
 		{
-			adj_x = -4f;
+			adj_y = -4f;
 		}
 		else if( char_id == CharacterManager.eCharaID.NP04_KODAMANJU2 )
 		{
-			adj_x = -4f;
+			adj_y = -4f;
 		}
 		else if( char_id == CharacterManager.eCharaID.NP05_KODAMASKAT )
 		{
-			adj_x = -12f;
+			adj_y = -12f;
 		}
 
 		return( new Vector3(
 			-SceneManager.Instance.m_GenPointData[ point_index ].pos_x,
-			SceneManager.Instance.m_GenPointData[ point_index ].pos_y + adj_x,
+			SceneManager.Instance.m_GenPointData[ point_index ].pos_y + adj_y,
 			-SceneManager.Instance.m_GenPointData[ point_index ].pos_z ) );
 	}
 }
