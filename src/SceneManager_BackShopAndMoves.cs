@@ -165,7 +165,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager> {
 			
 		for (j = 0; j < Instance.m_SaveData.grow_galviro_num; j++) {
 			// 害虫は再抽選（フィールド内の繁殖にしか使用しないため）
-			if (Instance.m_SaveData.grow_galviro_id[j] == 32) {
+			if (Instance.m_SaveData.grow_galviro_id[j] == (int)CharacterManager.eCharaID.NP03_GAICHU) {
 				// Pests get -1 here so the compaction pass below removes them from the list, not
 				// to place them again.
 				Instance.m_SaveData.grow_galviro_point_index[j] = -1;	// 再抽選
@@ -291,7 +291,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager> {
 		// (待機中)
 		for (d = 0; d < Instance.m_SaveData.wait_galviro_num; d++) {
 			// 害虫は再抽選（フィールド内の繁殖にしか使用しないため）
-			if (Instance.m_SaveData.wait_galviro_id[d] == 32) {
+			if (Instance.m_SaveData.wait_galviro_id[d] == (int)CharacterManager.eCharaID.NP03_GAICHU) {
 				Instance.m_SaveData.wait_galviro_point_index[d] = -1;	// 再抽選
 				continue;
 			}
@@ -530,7 +530,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager> {
 		// 成長しこだま
 		for (j = 0; j < Instance.m_SaveData.grow_galviro_num; j++) {
 			// 害虫は削除（フィールド内の繁殖にしか使用しないため）
-			if (Instance.m_SaveData.grow_galviro_id[j] == 32) {
+			if (Instance.m_SaveData.grow_galviro_id[j] == (int)CharacterManager.eCharaID.NP03_GAICHU) {
 				// -1 is used only as a removal mark here. The point index of any other entry is
 				// left as saved.
 				Instance.m_SaveData.grow_galviro_point_index[j] = -1;	// 削除
@@ -571,7 +571,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager> {
 		// 待機中
 		for (j = 0; j < Instance.m_SaveData.wait_galviro_num; j++) {
 			// 害虫は削除（フィールド内の繁殖にしか使用しないため）
-			if (Instance.m_SaveData.wait_galviro_id[j] == 32) {
+			if (Instance.m_SaveData.wait_galviro_id[j] == (int)CharacterManager.eCharaID.NP03_GAICHU) {
 				Instance.m_SaveData.wait_galviro_point_index[j] = -1;	// 削除
 			}
 		}

@@ -316,10 +316,10 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager> {
 					// char -> int
 					int character_id = (int)m_GenerateData[i].m_CharacterId - 1;
 
-					// Id 32, after the shift, takes the pest path: it is capped by the pest total,
+					// The pest (NP03_GAICHU, after the shift) takes the pest path: it is capped by the pest total,
 					// it spawns directly and it reduces its fall entry. Every other id is capped
 					// by the galviro total and spawns as a twinkle first.
-					if( character_id != 32 ){
+					if( character_id != (int)CharacterManager.eCharaID.NP03_GAICHU ){
 
 						// 上限値チェック
 						if( CharacterManager.GetGalviroNum() >= m_GenGalviroTotalMax )
@@ -368,7 +368,7 @@ public partial class SceneManager : SingletonMonoBehaviour<SceneManager> {
 									GetGeneratePoint( (CharacterManager.eCharaID)character_id, point_index-1 );
 
 						// Twincle
-						if( character_id != 32 )
+						if( character_id != (int)CharacterManager.eCharaID.NP03_GAICHU )
 						{
 							long now_ticks = System.DateTime.Now.Ticks;
 
