@@ -485,7 +485,7 @@ internal class FilePackManager
         byte[] _tmp;
         // Bytes written per value; the caller's buffer must have room for offset plus size or the
         // write throws.
-        int size = Marshal.SizeOf(type);
+        int size = (type == typeof(char)) ? sizeof(char) : Marshal.SizeOf(type);
 
         // 格納
         if (type == typeof(byte))
@@ -497,7 +497,7 @@ internal class FilePackManager
         {
             // GetBytes uses machine byte order, matching GetData on the same machine.
             _tmp = BitConverter.GetBytes(Convert.ToChar(data));
-            for (int i = 0; i < _tmp.Length; ++i)
+            for (int i = 0; i < size; ++i)
             {
                 buff[offset++] = _tmp[i];
             }
